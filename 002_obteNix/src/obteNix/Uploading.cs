@@ -1,0 +1,48 @@
+using wyUpdate.Common;
+using System.IO;
+using Amazon;
+using Amazon.S3;
+using Amazon.S3.Model;
+using System.Runtime.InteropServices;
+
+namespace obteNix
+{
+    public enum ProxyType
+    {
+        DefaultIE, NoProxy, CustomProxy
+    }
+
+    public enum FileFolderType
+    {
+        PredefinedFolder,
+        Folder,
+        File
+    }
+
+    /// <summary>
+    /// The sequential Unicode layout fixes the field order and makes strings marshal as UTF-16.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct SFTP_FINFOW
+    {
+        /// <summary>
+        /// The name is an inline buffer of 512 characters, and longer names are cut to fit.
+        /// </summary>
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 512)]
+        public string name;
+        /// <summary>
+        /// With no MarshalAs attribute, bool marshals as a 4-byte Win32 BOOL.
+        /// </summary>
+        public bool isDir;
+        [MarshalAs(UnmanagedType.U4)]
+        public uint mtime;
+    }
+
+    public enum UploadSiteType
+    {
+        FTP,
+        SFTP,
+        S3,
+        WindowsFileShare
+    }
+}
