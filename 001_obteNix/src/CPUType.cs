@@ -1,10 +1,3 @@
-public enum CPUVersion
-{
-    AnyCPU,
-    x86,
-    x64
-}
-
 namespace obteNix
 {
     public enum ConnectedTo

@@ -177,7 +177,7 @@ namespace obteNix
 
                     // Disabled is not written, so a file with no marker reloads as the enum's zero
                     // value. That matches Disabled only if Disabled is that zero value.
-                    if (ElevationType != ElevationType.Disabled)
+                    if (ElevationType != ElevationType.SameAswyUpdate)
                     {
                         WriteFiles.WriteInt(fs, (byte)ProjectFileStreamMarkers.ElevationType, (int)ElevationType);
                     }

@@ -574,7 +574,7 @@ namespace obteNix
             }
             catch (Exception a)
             {
-                if (sBrowser.ConnectedTo == UploadSiteType.None)
+                if (sBrowser.ConnectedTo == ConnectedTo.Nothing)
                     MessageBox.Show("Couldn't connect to the remote server: " + a.Message, "Connect error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 else
                 {
@@ -609,7 +609,7 @@ namespace obteNix
                 {
                     // A failure that also dropped the connection returns the form to the connect
                     // view before the message is shown.
-                    if (sBrowser.ConnectedTo == UploadSiteType.None)
+                    if (sBrowser.ConnectedTo == ConnectedTo.Nothing)
                         btnUploadDisconnect_Click(null, null);
 
                     MessageBox.Show("Failed to navigate to directory. " + ex.Message, "Error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -633,7 +633,7 @@ namespace obteNix
             }
             catch (Exception ex)
             {
-                if (sBrowser.ConnectedTo == UploadSiteType.None)
+                if (sBrowser.ConnectedTo == ConnectedTo.Nothing)
                     btnUploadDisconnect_Click(null, null);
 
                 MessageBox.Show("Failed to navigate to directory. " + ex.Message, "Error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -687,7 +687,7 @@ namespace obteNix
                 }
                 catch (Exception ex)
                 {
-                    if (sBrowser.ConnectedTo == UploadSiteType.None)
+                    if (sBrowser.ConnectedTo == ConnectedTo.Nothing)
                         btnUploadDisconnect_Click(null, null);
 
                     MessageBox.Show("Failed to navigate to directory. " + ex.Message, "Error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -728,7 +728,7 @@ namespace obteNix
             {
                 e.CancelEdit = true;
                 
-                if (sBrowser.ConnectedTo == UploadSiteType.None)
+                if (sBrowser.ConnectedTo == ConnectedTo.Nothing)
                     btnUploadDisconnect_Click(null, null);
 
                 if (lstUploadBrowser.Tag != null)

@@ -13,11 +13,10 @@ using wyUpdate.Common;
 using System.Collections.Generic;
 using System.Threading;
 using obteNix.Icons;
-using VistaApi = wyUpdate.VistaApi;
 
 namespace obteNix
 {
-	public class Project
+	public partial class Project
 	{
 		public enum UpdateErrorControls
 		{
@@ -312,7 +311,7 @@ namespace obteNix
 
 			foreach (TreeNode tn in Revisions[revisionToIndex].UpdateActions)
 			{
-				if (((UpdateAction)tn.Tag).UpdateActionType == UpdateAction.UpdateActionTypes.StopService)
+				if (((UpdateAction)tn.Tag).UpdateActionType == UpdateActionType.StopService)
 					ServicesToStop.Add(((UpdateAction) tn.Tag).ServiceName);
 				else
 				{
@@ -728,7 +727,7 @@ namespace obteNix
 											Filename = GetAbsolutePath(ffInfo.CompletePath).Trim(), 
 											RelativePath = baseString + ffInfo.Name,
 											Execute = ffInfo.ExecuteFile,
-											RegisterCOMDll = (ffInfo.RegisterCOM ? COMRegistration.RegisterCOM : 0) | ((oldRevClone != null && oldRevClone.RegisterCOM) ? COMRegistration.PreviouslyRegistered : 0),
+											RegisterCOMDll = (ffInfo.RegisterCOM ? COMRegistration.Register : 0) | ((oldRevClone != null && oldRevClone.RegisterCOM) ? COMRegistration.PreviouslyRegistered : 0),
 											ExBeforeUpdate = ffInfo.ExecuteBefore && allowExBefore,
 											WaitForExecution = ffInfo.WaitForExecution,
 											RollbackOnNonZeroRet = ffInfo.RollbackOnNonZeroRet,
@@ -806,7 +805,7 @@ namespace obteNix
 				{
 					FileFolderInfo folderInfo = (FileFolderInfo) ((TreeNode) de.Value).Tag;
 					// A deleted DLL that was COM-registered is unregistered as it is removed.
-					UpdateFile uFile = new UpdateFile {RelativePath = baseString + de.Key, DeleteFile = true, RegisterCOMDll = folderInfo.RegisterCOM ? COMRegistration.UnRegisterCOM : 0};
+					UpdateFile uFile = new UpdateFile {RelativePath = baseString + de.Key, DeleteFile = true, RegisterCOMDll = folderInfo.RegisterCOM ? COMRegistration.UnRegister : 0};
 					updDetails.UpdateFiles.Add(uFile);
 
 					if (deleteForCatchAll != null)

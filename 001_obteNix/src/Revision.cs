@@ -758,8 +758,8 @@ namespace obteNix
                  (reg1.RegOperation == RegOperations.RemoveKey && reg2.RegOperation == RegOperations.CreateKey))
                 return 0;
 
-            if ((reg1.RegOperation == RegOperations.AddValue && reg2.RegOperation == RegOperations.RemoveValue) ||
-                (reg2.RegOperation == RegOperations.AddValue && reg1.RegOperation == RegOperations.RemoveValue))
+            if ((reg1.RegOperation == RegOperations.CreateValue && reg2.RegOperation == RegOperations.RemoveValue) ||
+                (reg2.RegOperation == RegOperations.CreateValue && reg1.RegOperation == RegOperations.RemoveValue))
                 if (string.Compare(reg1.ValueName, reg2.ValueName, true) == 0)
                     return 0;
 
@@ -812,7 +812,7 @@ namespace obteNix
             else
                 value = ParentProject.ParseText(regMod.ValueName, this);
 
-            if (regMod.RegOperation == RegOperations.AddValue)
+            if (regMod.RegOperation == RegOperations.CreateValue)
             {
                 if (regMod.Is32BitKey)
                     value = "[WoW64] " + value;

@@ -208,7 +208,7 @@ namespace obteNix
         void btnRemoveFileFolder_Click(object sender, EventArgs e)
         {
             // The version root node cannot be removed.
-            if (treeFiles.SelectedNode == null || ((FileFolderInfo) treeFiles.SelectedNode.Tag).Type == FileFolderType.Version)
+            if (treeFiles.SelectedNode == null || ((FileFolderInfo) treeFiles.SelectedNode.Tag).Type == FileFolderType.PredefinedFolder)
                 return;
 
             // The undo is recorded before Remove because it reads node.Parent, which is cleared
@@ -808,7 +808,7 @@ namespace obteNix
         {
             var urInfo = new UndoRedoInfo(designerToolbox.SelectedGroupIndex, designerToolbox.SelectedItemIndex, CurrentRevision, treeFiles, movingNode, movingNode.Parent);
 
-            urInfo.TypeOfChange = NodeTypeOfChange.Move | (isLastModOnNode ? NodeTypeOfChange.LastModifiedNode: 0);
+            urInfo.TypeOfChange = NodeTypeOfChange.Move | (isLastModOnNode ? NodeTypeOfChange.IsLastMod: 0);
 
             return urInfo;
         }
@@ -817,7 +817,7 @@ namespace obteNix
         {
             var urInfo = new UndoRedoInfo(designerToolbox.SelectedGroupIndex, designerToolbox.SelectedItemIndex, CurrentRevision, treeFiles, node, prevState);
 
-            urInfo.TypeOfChange = NodeTypeOfChange.FileProperties | (isLastModOnNode ? NodeTypeOfChange.LastModifiedNode : 0);
+            urInfo.TypeOfChange = NodeTypeOfChange.InfoChange | (isLastModOnNode ? NodeTypeOfChange.IsLastMod : 0);
             
             return urInfo;
         }

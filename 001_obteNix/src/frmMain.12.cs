@@ -95,7 +95,7 @@ void FileInfoUndoRedo(TreeNode node, Control control, object previousData)
 
             // Value data is captured only for SetValue; other operations keep ValueData null, so
             // the data box shows empty when the change is loaded again.
-            if(regChange.RegOperation == RegOperations.SetValue)
+            if(regChange.RegOperation == RegOperations.CreateValue)
             {
                 // DWord and QWord are stored as numbers, not text, matching the numeric filter
                 // that comboRegValueType_SelectedIndexChanged turns on for indices 4 and above.

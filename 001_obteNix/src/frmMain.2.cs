@@ -74,7 +74,7 @@ namespace obteNix
             int trialDaysLeft = 0;
 
             //See if obteNix is in trial mode
-            if(ProductKeyType == ProductKeyType.Trial)
+            if(ProductKeyType == ProductKeyType.Nothing)
             {
                 // Zero days left means the trial has expired; only then are the professional
                 // features disabled.

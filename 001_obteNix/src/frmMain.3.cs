@@ -27,7 +27,7 @@ namespace obteNix
                 return;
             }
 
-            if (ProductKeyType == IDESettings.ProductKeyTypes.Trial)
+            if (ProductKeyType == ProductKeyType.Nothing)
                 settings.Trial.UseTrial();
             
             if (!designerBeenSetup)
@@ -81,7 +81,7 @@ namespace obteNix
                 return;
             }
 
-            if (ProductKeyType == IDESettings.ProductKeyTypes.Trial)
+            if (ProductKeyType == ProductKeyType.Nothing)
                 settings.Trial.UseTrial();
 
             if (!designerBeenSetup)
@@ -610,7 +610,7 @@ namespace obteNix
             // if the project has an async operation, cancel it or leave it
             if (asyncProject == Projects[e.ItemIndex - 1])
             {
-                if (asyncStepOn != AsyncStepOn.None)
+                if (asyncStepOn != AsyncStepOn.Idle)
                 {
                     DialogResult ret2 = MessageBox.Show(
                         "Are you sure you want to stop the " + (asyncStepOn == AsyncStepOn.BuildingUpdate ? "update building?" : "uploading?"),

@@ -9,10 +9,8 @@ using System.Xml.Serialization;
 using VistaApi;
 using obteNix.Properties;
 using wyDay.Controls;
-using wyDay.TurboUpdate.Zip;
 using wyUpdate;
 using wyUpdate.Common;
-using wyUpdate.Compiler;
 using Timer = System.Windows.Forms.Timer;
 
 namespace obteNix

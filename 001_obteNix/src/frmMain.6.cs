@@ -8,11 +8,8 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using VistaApi;
-using wyControls;
-using wyControls.SelectableStrip;
 using wyDay.Controls;
 using wyUpdate.Common;
-using wyUpdate.Compression;
 using Timer = System.Windows.Forms.Timer;
 using TreeView = System.Windows.Forms.TreeView;
 

@@ -12,16 +12,10 @@ using System.Xml.Xsl;
 using Microsoft.Win32;
 
 using wyDay.Controls;
-using vbAccelerator.Components.DeviceContext;
 
 using wyUpdate;
 using wyUpdate.Common;
-using wyUpdate.Compression;
 using System.Linq;
-using wyUpdate.Language;
-using wyUpdate.LZMA;
-using wyUpdate.UploadFiles;
-using wyDay.Collections;
 
 namespace obteNix
 {

@@ -9,11 +9,8 @@ using System.Runtime.Serialization.Json;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using obteNix.Expression;
 using Ionic.Zip;
 using wyDay.Controls;
-using wyDay.Lumino;
-using wyDay.Lumino.Json;
 
 namespace obteNix {
 	public partial class frmMain : Form {

@@ -5,10 +5,8 @@ using wyUpdate;
 using System.Resources;
 using wyUpdate.Common;
 using System.Drawing.Imaging;
-using VistaContextMenu;
 using Amazon.S3;
 using Microsoft.Win32;
-using wyUpdate.Language;
 
 namespace obteNix
 {

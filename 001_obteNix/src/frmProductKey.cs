@@ -60,7 +60,7 @@ namespace obteNix
         {
             // Only text of 28 or more characters is checked, and CurrentPKeyType is assigned only
             // then; a key registers only if its type ranks above TrialExpired in enum order.
-            if (txtProductKey.Text.Length >= 28 && (CurrentPKeyType = ProductKey.GetProductType(txtProductKey.Text)) > ProductKeyType.TrialExpired)
+            if (txtProductKey.Text.Length >= 28 && (CurrentPKeyType = ProductKey.GetProductType(txtProductKey.Text)) > ProductKeyType.Nothing)
                 ProductKey.RegisterProduct(txtProductKey.Text);
             else if (txtProductKey.Text.Length > 8 && txtProductKey.Text.Substring(0, 8).Equals("TrialExt", StringComparison.CurrentCultureIgnoreCase))
             {
@@ -85,7 +85,7 @@ namespace obteNix
         {
             // Must mirror the registration test in btnOK_Click so the check mark shows exactly
             // when OK would register the key.
-            picCheck.Visible = txtProductKey.Text.Length >= 28 && ProductKey.GetProductType(txtProductKey.Text) > ProductKeyType.TrialExpired;
+            picCheck.Visible = txtProductKey.Text.Length >= 28 && ProductKey.GetProductType(txtProductKey.Text) > ProductKeyType.Nothing;
         }
 
         protected override void Dispose(bool disposing)

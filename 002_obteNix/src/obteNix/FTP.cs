@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading;
 using System.Collections.Generic;
 using EnterpriseDT.Net.Ftp;
-using EnterpriseDT.Util.Debug;
 
 namespace obteNix
 {
@@ -446,7 +445,6 @@ namespace obteNix
         public string Password;
         public string Path;
         public string Bucket;
-        public enum S3_ACL { Private, PublicRead, PublicReadWrite, AuthenticatedRead, BucketOwnerRead, BucketOwnerFullControl };
         public S3_ACL ACLOfUploadedFiles = S3_ACL.PublicRead;
 
         public static UploadSite FromString(string site)

@@ -7,18 +7,6 @@ using System.Runtime.InteropServices;
 
 namespace obteNix
 {
-    public enum ProxyType
-    {
-        DefaultIE, NoProxy, CustomProxy
-    }
-
-    public enum FileFolderType
-    {
-        PredefinedFolder,
-        Folder,
-        File
-    }
-
     /// <summary>
     /// The sequential Unicode layout fixes the field order and makes strings marshal as UTF-16.
     /// </summary>
@@ -36,13 +24,5 @@ namespace obteNix
         public bool isDir;
         [MarshalAs(UnmanagedType.U4)]
         public uint mtime;
-    }
-
-    public enum UploadSiteType
-    {
-        FTP,
-        SFTP,
-        S3,
-        WindowsFileShare
     }
 }
