@@ -66,7 +66,7 @@ namespace obteNix
                     // The file details are refreshed from the node now selected, and a rename
                     // needs its name field refreshed too. The selection-changing flag is then
                     // cleared.
-                    FillFFInfo(treeFiles.SelectedNode, curUndoRedoInfo.TypeOfChange == NodeTypeOfChange.Rename);
+                    FillFFInfo(treeFiles.SelectedNode, (NodeTypeOfChange)curUndoRedoInfo.TypeOfChange == NodeTypeOfChange.Rename);
                     treeFilesSelectionChanging = false;
                 }
             }
@@ -102,7 +102,7 @@ namespace obteNix
                 
                 if (tmpURInfo.ReferenceControl == treeFiles)
                 {
-                    FillFFInfo(treeFiles.SelectedNode, tmpURInfo.TypeOfChange == NodeTypeOfChange.Rename);
+                    FillFFInfo(treeFiles.SelectedNode, (NodeTypeOfChange)tmpURInfo.TypeOfChange == NodeTypeOfChange.Rename);
                     treeFilesSelectionChanging = false;
                 }
             }
