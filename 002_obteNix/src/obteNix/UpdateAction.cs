@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using wyUpdate.Common;
+
+namespace obteNix
+{
+    /// <summary>
+    /// A service that an update stops or starts. StartServiceArgs is the command line passed to
+    /// a started service.
+    /// </summary>
+    public class UpdateAction : ICloneable
+    {
+        public UpdateActionType UpdateActionType;
+        public string ServiceName;
+        public string StartServiceArgs;
+
+        // Stream layout: 61 (IUPDPro.UpdateAction), the fields below, then 0x9A.
+        const byte EndMarker = 0x9A;
+
+        const byte TypeId = 0x01;
+        const byte ServiceNameId = 0x02;
+        const byte StartServiceArgsId = 0x03;
+
+        public UpdateAction()
+        {
+        }
+
+        public UpdateAction(UpdateActionType type, string serviceName)
+        {
+            UpdateActionType = type;
+            ServiceName = serviceName;
+        }
+
+        /// <summary>
+        /// Reads the fields of an action whose tag 61 the caller has already read, up to and
+        /// including the 0x9A end byte.
+        /// </summary>
+        public static UpdateAction LoadFromStream(Stream fs)
+        {
+            UpdateAction action = new UpdateAction();
+
+            for (byte b = (byte)fs.ReadByte(); !ReadFiles.ReachedEndByte(fs, b, EndMarker); b = (byte)fs.ReadByte())
+            {
+                switch (b)
+                {
+                    case TypeId:
+                        action.UpdateActionType = (UpdateActionType)ReadFiles.ReadInt(fs);
+                        break;
+                    case ServiceNameId:
+                        action.ServiceName = ReadFiles.ReadString(fs);
+                        break;
+                    case StartServiceArgsId:
+                        action.StartServiceArgs = ReadFiles.ReadString(fs);
+                        break;
+                    default:
+                        ReadFiles.SkipField(fs, b);
+                        break;
+                }
+            }
+
+            return action;
+        }
+
+        /// <summary>
+        /// Writes the tag 61, the fields and the 0x9A end byte.
+        /// </summary>
+        public void SaveToStream(Stream fs)
+        {
+            fs.WriteByte(IUPDPro.UpdateAction);
+
+            WriteFiles.WriteInt(fs, TypeId, (int)UpdateActionType);
+            WriteFiles.WriteString(fs, ServiceNameId, ServiceName);
+            WriteFiles.WriteString(fs, StartServiceArgsId, StartServiceArgs);
+
+            fs.WriteByte(EndMarker);
+        }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
+
+        public static bool AreEqual(UpdateAction a, UpdateAction b)
+        {
+            if (a == null || b == null)
+                return a == b;
+
+            // an empty argument string and none at all mean the same
+            return a.UpdateActionType == b.UpdateActionType
+                   && a.ServiceName == b.ServiceName
+                   && (a.StartServiceArgs ?? "") == (b.StartServiceArgs ?? "");
+        }
+
+        /// <summary>
+        /// Splits a command line into arguments the way Windows programs do: spaces and tabs
+        /// separate arguments except inside double quotes; 2n backslashes before a quote give n
+        /// backslashes and the quote opens or closes, 2n+1 give n backslashes and a literal quote;
+        /// other backslashes are literal.
+        /// </summary>
+        public static string[] ArgumentsToStringArray(string commandLine)
+        {
+            List<string> args = new List<string>();
+            StringBuilder current = new StringBuilder();
+            bool inQuotes = false;
+            bool inArgument = false;
+
+            for (int i = 0; i < commandLine.Length; i++)
+            {
+                char c = commandLine[i];
+
+                if (c == '\\')
+                {
+                    int backslashes = 0;
+
+                    while (i < commandLine.Length && commandLine[i] == '\\')
+                    {
+                        backslashes++;
+                        i++;
+                    }
+
+                    inArgument = true;
+
+                    if (i < commandLine.Length && commandLine[i] == '"')
+                    {
+                        current.Append('\\', backslashes / 2);
+
+                        if (backslashes % 2 == 1)
+                            current.Append('"');
+                        else
+                            inQuotes = !inQuotes;
+                    }
+                    else
+                    {
+                        current.Append('\\', backslashes);
+                        i--; // look at the character after the backslashes again
+                    }
+                }
+                else if (c == '"')
+                {
+                    inArgument = true;
+                    inQuotes = !inQuotes;
+                }
+                else if ((c == ' ' || c == '\t') && !inQuotes)
+                {
+                    if (inArgument)
+                    {
+                        args.Add(current.ToString());
+                        current.Length = 0;
+                        inArgument = false;
+                    }
+                }
+                else
+                {
+                    inArgument = true;
+                    current.Append(c);
+                }
+            }
+
+            if (inArgument)
+                args.Add(current.ToString());
+
+            return args.ToArray();
+        }
+
+        /// <summary>
+        /// The text of the action's node in the list, e.g. "Stop service \"MyService\"".
+        /// </summary>
+        public override string ToString()
+        {
+            if (UpdateActionType == UpdateActionType.StopService)
+                return "Stop service \"" + ServiceName + "\"";
+
+            if (string.IsNullOrEmpty(StartServiceArgs))
+                return "Start service \"" + ServiceName + "\"";
+
+            return "Start service \"" + ServiceName + "\" with arguments: " + StartServiceArgs;
+        }
+    }
+}
