@@ -654,6 +654,14 @@ namespace obteNix
         }
 
         /// <summary>
+        /// Resize a control based on its parent and 1 button
+        /// </summary>
+        static void ResizeControlWidth(Control control, Control makeRoomFor)
+        {
+            ResizeControlWidth(control, makeRoomFor, null, false, 0);
+        }
+
+        /// <summary>
         /// Resize a control based on its parent and 2 buttons
         /// </summary>
         static void ResizeControlWidth(Control control, Control makeRoomFor1, Control makeRoomFor2, bool RightSameAsLeftPad, int RightPad)
