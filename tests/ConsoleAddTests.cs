@@ -35,9 +35,11 @@ namespace obteNix.Tests
     <Changes>Second release</Changes>
     <Files dir='basedir'>
       <File source='v1.1/app.exe' execute='after' commandline='-quiet' />
-      <Files dir='basedir\docs'>
+      <Files dir='docs'>
         <File source='v1.1/readme.txt'>read me.txt</File>
       </Files>
+      <Folder source='v1.1/lib' />
+      <Shortcut source='%basedir%\app.exe' comment='Demo'>Demo.lnk</Shortcut>
     </Files>
     <Registry>
       <Create base='hkey_current_user' subkey='Software\Demo' valname='Count' valtype='reg_dword' valdata='42' />
@@ -65,6 +67,7 @@ namespace obteNix.Tests
                 NewProject(box);
                 box.Write("v1.1/app.exe", "app 1.1");
                 box.Write("v1.1/readme.txt", "readme");
+                box.Write("v1.1/lib/x.dll", "lib");
                 box.Write("add.xml", AddXml);
 
                 int rc = box.RunCmd(out string output, "demo.wyp", "-add=add.xml");
@@ -76,12 +79,14 @@ namespace obteNix.Tests
 
                 Revision v11 = p.Revisions[2];
                 Assert.Equal("Second release", v11.Changes);
-                Assert.Equal(new[] { "app.exe", "docs", "docs/read me.txt" }, FileNames(v11.FilesFolders[0]));
-                var app = (FileFolderInfo)v11.FilesFolders[0].Nodes[0].Tag;
+                Assert.Equal(new[] { "docs", "docs/read me.txt", "lib", "lib/x.dll", "app.exe", "Demo.lnk" }, FileNames(v11.FilesFolders[0]));
+                var app = (FileFolderInfo)v11.FilesFolders[0].Nodes[2].Tag;
                 Assert.True(app.ExecuteFile);
                 Assert.False(app.ExecuteBefore);
                 Assert.Equal("-quiet", app.CommandLineSwitch);
                 Assert.Equal(Path.Combine(box.Dir, "v1.1/app.exe"), p.GetAbsolutePath(app.CompletePath));
+                Assert.Equal(@"v1.1\lib\x.dll", ((FileFolderInfo)v11.FilesFolders[0].Nodes[1].Nodes[0].Tag).CompletePath);
+                Assert.Equal("Demo", ((FileFolderInfo)v11.FilesFolders[0].Nodes[3].Tag).ShortcutInfo.Description);
 
                 var regs = new List<RegChange>();
                 CollectRegChanges(v11.RegistryChanges, regs);
@@ -90,7 +95,7 @@ namespace obteNix.Tests
                 Assert.Contains(regs, r => r.RegOperation == RegOperations.RemoveKey && r.SubKey == @"Software\Old");
 
                 var actions = v11.UpdateActions.Select(n => (UpdateAction)n.Tag).ToList();
-                Assert.Equal(new[] { UpdateActionType.StopService, UpdateActionType.StartService }, actions.Select(a => a.UpdateActionType));
+                Assert.Equal(new[] { UpdateActionType.StopService, UpdateActionType.StartService }, actions.Select(a => a.UpdateActionType).ToArray());
                 Assert.Equal("-a \"b c\"", actions[1].StartServiceArgs);
 
                 // the version inserted between the two keeps its own files
@@ -113,6 +118,7 @@ namespace obteNix.Tests
         [InlineData("<Versions><AddVersion><Version>1.0</Version></AddVersion></Versions>", "1.0")]
         [InlineData("<Versions><AddVersion><Version>1.1</Version><Files dir='basedir'><File /></Files></AddVersion></Versions>", "missing a 'source' attribute")]
         [InlineData("<Versions><AddVersion><Version>1.1</Version><Files dir='nowhere'><File source='a.txt' /></Files></AddVersion></Versions>", "correct target")]
+        [InlineData("<Versions><AddVersion><Version>1.1</Version><Files dir='basedir'><Folder source='missing' /></Files></AddVersion></Versions>", "doesn't exist")]
         [InlineData("<Versions><AddVersion><Version>1.1</Version><Files dir='basedir'><File source='a.exe' execute='before' /></Files></AddVersion></Versions>", "temporary folder")]
         [InlineData("<Versions><RemoveVersion ver='3.0' hardfail='true' /></Versions>", "doesn't exist")]
         public void AddRefusesAMistakeWithItsErrorAndExitCode1(string xml, string message)

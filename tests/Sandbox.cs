@@ -15,6 +15,12 @@ namespace obteNix.Tests
 
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "obtenix-test-" + Guid.NewGuid().ToString("N"));
 
+        static Sandbox()
+        {
+            // the languages are loaded once a process, as the programs do at their start
+            new Settings().LoadLanguages();
+        }
+
         public Sandbox()
         {
             Directory.CreateDirectory(Dir);
