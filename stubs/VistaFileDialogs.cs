@@ -22,6 +22,17 @@ namespace VistaApi
             set { dialog.FileName = value; }
         }
 
+        public bool Multiselect
+        {
+            get { return dialog.Multiselect; }
+            set { dialog.Multiselect = value; }
+        }
+
+        public string[] FileNames
+        {
+            get { return dialog.FileNames; }
+        }
+
         public DialogResult ShowDialog()
         {
             return dialog.ShowDialog();
