@@ -42,7 +42,6 @@ namespace wyUpdate.Common
         const byte EndOfFile = 0xFF;
 
         const byte RelativePathId = 0x01;
-        const byte FilenameId = 0x02;
         const byte DeltaPatchRelativePathId = 0x03;
         const byte NewFileAdler32Id = 0x04;
         const byte DeleteFileId = 0x05;
@@ -127,7 +126,6 @@ namespace wyUpdate.Common
             fs.WriteByte(FileStart);
 
             WriteFiles.WriteString(fs, RelativePathId, file.RelativePath);
-            WriteFiles.WriteString(fs, FilenameId, file.Filename);
             WriteFiles.WriteString(fs, DeltaPatchRelativePathId, file.DeltaPatchRelativePath);
             WriteFiles.WriteLong(fs, NewFileAdler32Id, file.NewFileAdler32);
             WriteFiles.WriteBool(fs, DeleteFileId, file.DeleteFile);
