@@ -15,6 +15,9 @@ namespace obteNix.Tests
 
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "obtenix-test-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>Environment variables set for the programs run from here.</summary>
+        public readonly System.Collections.Generic.Dictionary<string, string> Env = new System.Collections.Generic.Dictionary<string, string>();
+
         static Sandbox()
         {
             // the languages are loaded once a process, as the programs do at their start
@@ -39,20 +42,29 @@ namespace obteNix.Tests
         /// <summary>Runs the console builder as a user would, from this folder.</summary>
         public int RunCmd(out string output, params string[] args)
         {
-            var psi = new ProcessStartInfo("mono")
+            return RunCmdAt(null, out output, args);
+        }
+
+        /// <summary>Runs the console builder with the clock moved by faketime (e.g. "+22d").</summary>
+        public int RunCmdAt(string clockOffset, out string output, params string[] args)
+        {
+            var psi = new ProcessStartInfo(clockOffset == null ? "mono" : "faketime")
             {
                 WorkingDirectory = Dir,
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
-            var sb = new StringBuilder("\"" + Path.Combine(BinDir, "obteNix.cmd.exe") + "\"");
+            var sb = new StringBuilder(clockOffset == null ? "" : "-f " + clockOffset + " mono ");
+            sb.Append("\"" + Path.Combine(BinDir, "obteNix.cmd.exe") + "\"");
             foreach (string a in args)
                 sb.Append(" \"").Append(a).Append('"');
             psi.Arguments = sb.ToString();
             psi.EnvironmentVariables["HOME"] = Dir;
             psi.EnvironmentVariables.Remove("XDG_CONFIG_HOME");
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            foreach (var kv in Env)
+                psi.EnvironmentVariables[kv.Key] = kv.Value;
 
             using (Process p = Process.Start(psi))
             {

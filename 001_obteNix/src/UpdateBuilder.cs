@@ -445,7 +445,11 @@ namespace obteNix
                     if (canceled)
                         return;
 
-                    
+                    // Set by PatchFileProgress. It is checked once the encoder returns, while
+                    // DeltaPatchRelativePath still names the old file.
+                    if (errorCreatingDelta)
+                        throw new Exception("Failed to create patch from " + details.UpdateFiles[i].DeltaPatchRelativePath + " to " + details.UpdateFiles[i].Filename);
+
                     // Patch names come from PatchFileOn, which runs across all updates, so names
                     // never repeat within one build. For example, three patches give 0, 1 and 2.
                     details.UpdateFiles[i].DeltaPatchRelativePath = Path.Combine(TempDirectory, PatchFileOn.ToString());
@@ -455,10 +459,6 @@ namespace obteNix
                     File.SetLastWriteTime(details.UpdateFiles[i].DeltaPatchRelativePath, File.GetLastWriteTime(details.UpdateFiles[i].Filename));
 
                     PatchFileOn++;
-                    // Set by PatchFileProgress. It is checked only after the encoder returns, and
-                    // it stays set for the rest of this builder's life.
-                    if (errorCreatingDelta)
-                        throw new Exception("Failed to create patch from " + details.UpdateFiles[i].DeltaPatchRelativePath + " to " + details.UpdateFiles[i].Filename);
                 }
             }
         }
