@@ -1,6 +1,8 @@
-// Stand-in for the EnterpriseDT.Net.Ftp FTP client: only the members the uploader and the settings call
-// (FTPClient, FTPConnectMode, FTPTransferType, BytesTransferredEventArgs), handing the work on to FluentFTP.
+// Stand-in for the EnterpriseDT.Net.Ftp FTP client: only the members the uploader, the server browser and the
+// settings call (FTPClient, FTPFile, FTPConnectMode, FTPTransferType, BytesTransferredEventArgs), handing the work
+// on to FluentFTP.
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -21,6 +23,23 @@ namespace EnterpriseDT.Net.Ftp
     {
         ASCII,
         BINARY
+    }
+
+    /// <summary>One entry of a directory listing.</summary>
+    public class FTPFile
+    {
+        public string Name { get; }
+        public bool Dir { get; }
+
+        /// <summary>DateTime.MinValue when the server did not tell.</summary>
+        public DateTime LastModified { get; }
+
+        public FTPFile(string name, bool dir, DateTime lastModified)
+        {
+            Name = name;
+            Dir = dir;
+            LastModified = lastModified;
+        }
     }
 
     public class BytesTransferredEventArgs : EventArgs
@@ -134,6 +153,77 @@ namespace EnterpriseDT.Net.Ftp
             try
             {
                 Client().SetWorkingDirectory(dir);
+            }
+            catch (Exception ex) when (Cause(ex) != ex)
+            {
+                throw new FtpException(Cause(ex).Message, ex);
+            }
+        }
+
+        /// <summary>The server's current directory.</summary>
+        public string Pwd()
+        {
+            try
+            {
+                return Client().GetWorkingDirectory();
+            }
+            catch (Exception ex) when (Cause(ex) != ex)
+            {
+                throw new FtpException(Cause(ex).Message, ex);
+            }
+        }
+
+        /// <summary>The entries of a directory, without "." and "..".</summary>
+        public FTPFile[] DirDetails(string dir)
+        {
+            FtpListItem[] items;
+
+            try
+            {
+                items = Client().GetListing(dir);
+            }
+            catch (Exception ex) when (Cause(ex) != ex)
+            {
+                throw new FtpException(Cause(ex).Message, ex);
+            }
+
+            List<FTPFile> files = new List<FTPFile>(items.Length);
+
+            foreach (FtpListItem item in items)
+            {
+                if (item.Name == "." || item.Name == "..")
+                    continue;
+
+                files.Add(new FTPFile(item.Name, item.Type == FtpObjectType.Directory, item.Modified));
+            }
+
+            return files.ToArray();
+        }
+
+        /// <summary>Makes one directory; its parent must exist, and it fails if the name is taken.</summary>
+        public void MkDir(string dir)
+        {
+            bool made;
+
+            try
+            {
+                made = Client().CreateDirectory(dir, false);
+            }
+            catch (Exception ex) when (Cause(ex) != ex)
+            {
+                throw new FtpException(Cause(ex).Message, ex);
+            }
+
+            if (!made)
+                throw new FtpException("The directory '" + dir + "' already exists");
+        }
+
+        /// <summary>Renames or moves a file or directory.</summary>
+        public void Rename(string from, string to)
+        {
+            try
+            {
+                Client().Rename(from, to);
             }
             catch (Exception ex) when (Cause(ex) != ex)
             {
