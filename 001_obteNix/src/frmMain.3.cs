@@ -356,7 +356,7 @@ namespace obteNix
                                 if (CurrentProject.IsEditingTheme)
                                 {
                                     ThemeToFields(CurrentProject.EditingTheme);
-                                    NewThemeVisible(true, CurrentProject.IsAddThemeText);
+                                    NewThemeVisible(true, !CurrentProject.IsAddThemeText);
                                     RefreshThemeOverlays();
                                 }
                                 else if (grpNewTheme.Visible)

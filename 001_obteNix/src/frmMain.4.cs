@@ -315,6 +315,10 @@ namespace obteNix
 
         void cmbThemes_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Removing the selected theme clears the selection before the next one is chosen.
+            if (cmbThemes.SelectedIndex == -1)
+                return;
+
             // The undo entry captures the old theme name before the project is updated.
             ComboBoxUndoRedo(cmbThemes, CurrentProject.ClientTheme, cmbThemes.Text);
 

@@ -295,6 +295,8 @@ namespace obteNix
                 foreach(ListViewItem lvi in listLanguages.SelectedItems)
                 {
                     Settings.DeleteLanguage((LanguageInfo)lvi.Tag);
+                    // Unchecked while still in the list, so ItemCheck drops it from the project.
+                    lvi.Checked = false;
                     lvi.Remove();
                 }
             }
@@ -409,6 +411,7 @@ namespace obteNix
                 Settings.DeleteLanguage(existingLang);
                 // The conflicting language is removed from both the settings and the list before
                 // its file is replaced by the save below.
+                existingLang.ListViewItem.Checked = false;
                 existingLang.ListViewItem.Remove();
             }
 
@@ -417,6 +420,7 @@ namespace obteNix
                 // The old custom entry is removed before the save. The save below writes the
                 // language under its new file name.
                 Settings.DeleteLanguage(oriLang);
+                oriLang.ListViewItem.Checked = false;
                 oriLang.ListViewItem.Remove();
             }
 
@@ -449,9 +453,11 @@ namespace obteNix
                 //add the new customer-made language
                 newLangInfo.ListViewItem =
                    new ListViewItem(new[] { newLangInfo.EnglishName, newLangInfo.NativeName, newLangInfo.Culture },
-                                    listLanguages.Groups[1]) { Tag = newLangInfo, Checked = true, Selected = true };
+                                    listLanguages.Groups[1]) { Tag = newLangInfo, Selected = true };
 
                 listLanguages.Items.Add(newLangInfo.ListViewItem);
+                // Checked once in the list, so ItemCheck adds it to the project.
+                newLangInfo.ListViewItem.Checked = true;
             }
             else
             {
