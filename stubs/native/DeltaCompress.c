@@ -17,58 +17,13 @@
 #include <sys/wait.h>
 #include <time.h>
 #include <unistd.h>
+#include "utf16.h"
 
 extern char **environ;
 
 typedef void (*DeltaDLLProgress)(int percentDone, int isDone, int isError);
 typedef int (*IsCancelledDelegate)(void);
 
-/* UTF-16 to UTF-8; backslashes become '/', as Mono's MONO_IOMAP does for the managed file calls. */
-static char *path_from_utf16(const uint16_t *s)
-{
-    size_t n = 0, o = 0;
-    char *out;
-
-    while (s[n])
-        n++;
-    out = malloc(n * 3 + 1);
-    if (!out)
-        return NULL;
-    for (size_t i = 0; i < n; i++)
-    {
-        uint32_t c = s[i];
-
-        if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && s[i + 1] >= 0xDC00 && s[i + 1] < 0xE000)
-            c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
-        else if (c >= 0xD800 && c < 0xE000)
-            c = 0xFFFD;
-
-        if (c == '\\')
-            out[o++] = '/';
-        else if (c < 0x80)
-            out[o++] = (char)c;
-        else if (c < 0x800)
-        {
-            out[o++] = (char)(0xC0 | (c >> 6));
-            out[o++] = (char)(0x80 | (c & 0x3F));
-        }
-        else if (c < 0x10000)
-        {
-            out[o++] = (char)(0xE0 | (c >> 12));
-            out[o++] = (char)(0x80 | ((c >> 6) & 0x3F));
-            out[o++] = (char)(0x80 | (c & 0x3F));
-        }
-        else
-        {
-            out[o++] = (char)(0xF0 | (c >> 18));
-            out[o++] = (char)(0x80 | ((c >> 12) & 0x3F));
-            out[o++] = (char)(0x80 | ((c >> 6) & 0x3F));
-            out[o++] = (char)(0x80 | (c & 0x3F));
-        }
-    }
-    out[o] = 0;
-    return out;
-}
 
 /* How far the running xdelta3 has read the new file: the offset of its descriptor on that file. */
 static long long read_position(pid_t pid, const char *newReal)
@@ -112,9 +67,9 @@ void DeltaEncode(DeltaDLLProgress deltaProgress, IsCancelledDelegate isCancelled
                  const uint16_t *fileOldSource, const uint16_t *fileNewSource,
                  const uint16_t *fileDest, int compressionLevel)
 {
-    char *oldFile = path_from_utf16(fileOldSource);
-    char *newFile = path_from_utf16(fileNewSource);
-    char *dest = path_from_utf16(fileDest);
+    char *oldFile = utf8_from_utf16(fileOldSource, 1);
+    char *newFile = utf8_from_utf16(fileNewSource, 1);
+    char *dest = utf8_from_utf16(fileDest, 1);
     char level[4], *newReal = NULL;
     char *argv[9];
     posix_spawn_file_actions_t actions;

@@ -20,6 +20,7 @@
 #include <unistd.h>
 #include <libssh2.h>
 #include <libssh2_sftp.h>
+#include "utf16.h"
 
 typedef int (*SFTPDLLProgress)(int fileOn);
 typedef int (*IsCancelledDelegate)(void);
@@ -102,53 +103,6 @@ static void set_session_error(Conn *c, const char *what, const char *path)
         set_error(code, "%s: %s.", what, reason);
 }
 
-static char *utf8_from_utf16(const uint16_t *s, int localPath)
-{
-    size_t n = 0, o = 0;
-    char *out;
-
-    if (!s)
-        return strdup("");
-    while (s[n])
-        n++;
-    out = malloc(n * 3 + 1);
-    if (!out)
-        return NULL;
-    for (size_t i = 0; i < n; i++)
-    {
-        uint32_t c = s[i];
-
-        if (c >= 0xD800 && c < 0xDC00 && i + 1 < n && s[i + 1] >= 0xDC00 && s[i + 1] < 0xE000)
-            c = 0x10000 + ((c - 0xD800) << 10) + (s[++i] - 0xDC00);
-        else if (c >= 0xD800 && c < 0xE000)
-            c = 0xFFFD;
-
-        if (c == '\\' && localPath)
-            out[o++] = '/';
-        else if (c < 0x80)
-            out[o++] = (char)c;
-        else if (c < 0x800)
-        {
-            out[o++] = (char)(0xC0 | (c >> 6));
-            out[o++] = (char)(0x80 | (c & 0x3F));
-        }
-        else if (c < 0x10000)
-        {
-            out[o++] = (char)(0xE0 | (c >> 12));
-            out[o++] = (char)(0x80 | ((c >> 6) & 0x3F));
-            out[o++] = (char)(0x80 | (c & 0x3F));
-        }
-        else
-        {
-            out[o++] = (char)(0xF0 | (c >> 18));
-            out[o++] = (char)(0x80 | ((c >> 12) & 0x3F));
-            out[o++] = (char)(0x80 | ((c >> 6) & 0x3F));
-            out[o++] = (char)(0x80 | (c & 0x3F));
-        }
-    }
-    out[o] = 0;
-    return out;
-}
 
 /* UTF-8 to at most max-1 UTF-16 units and a terminating zero; bad bytes become U+FFFD. */
 static void utf16_from_utf8(const char *s, uint16_t *out, size_t max)
