@@ -157,7 +157,7 @@ namespace obteNix
         /// </summary>
         private void SaveProject_Click(object sender, EventArgs e)
         {
-            // OnClosing and tab closing pass the Project as sender to save that specific project;
+            // OnClosing passes the Project as sender to save that specific project;
             // toolbar and menu clicks save the current one.
             if (sender != null && sender.GetType() == typeof(Project))
             {
@@ -205,9 +205,10 @@ namespace obteNix
                     else
                     {
                         // When the save runs while the form closes, a cancelled dialog also
-                        // cancels the close so unsaved work is not lost.
-                        if (e != null && e.GetType() == typeof(FormClosingEventArgs))
-                            ((FormClosingEventArgs)e).Cancel = true;
+                        // cancels the close so unsaved work is not lost (Mono's OnClosing gets a
+                        // plain CancelEventArgs, .NET's a FormClosingEventArgs).
+                        if (e is CancelEventArgs)
+                            ((CancelEventArgs)e).Cancel = true;
 
                         return false;
                     }
@@ -244,8 +245,8 @@ namespace obteNix
             {
                 // A failed save during closing cancels the close so the unsaved project stays
                 // open.
-                if (e != null && e.GetType() == typeof(FormClosingEventArgs))
-                    ((FormClosingEventArgs)e).Cancel = true;
+                if (e is CancelEventArgs)
+                    ((CancelEventArgs)e).Cancel = true;
 
                 MessageBox.Show("An error occurred while saving the file: " + ex.Message, "Saving error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
@@ -298,7 +299,7 @@ namespace obteNix
                     DialogResult ret = PromptProjectSave(project, true);
 
                     // The result of the save is not checked here. A failed or cancelled save sets
-                    // e.Cancel through the FormClosingEventArgs path, but the loop keeps prompting
+                    // e.Cancel through the CancelEventArgs path, but the loop keeps prompting
                     // for the remaining dirty projects.
                     if (ret == DialogResult.Yes) 
                         SaveProject_Click(project, e);
@@ -310,8 +311,12 @@ namespace obteNix
                 }
             }
 
-            // Reached only when no project prompt was cancelled; the window settings are saved
-            // before redrawing is stopped for the exit.
+            // a save that was cancelled or failed keeps the window open
+            if (e.Cancel)
+                return;
+
+            // Reached only when no project prompt or save was cancelled; the window settings are
+            // saved before redrawing is stopped for the exit.
             formIsClosing = true;
             SaveIDESettings();
 
@@ -594,11 +599,11 @@ namespace obteNix
             {
                 DialogResult ret = PromptProjectSave(Projects[e.ItemIndex - 1], false);
 
-                if (ret == DialogResult.Yes)
-                {
-                    SaveProject_Click(Projects[e.ItemIndex - 1], e);
-                }
-                else if (ret == DialogResult.Cancel)
+                // a save that is cancelled or fails keeps the project open, as Cancel does
+                if (ret == DialogResult.Yes && !SaveProject(Projects[e.ItemIndex - 1], e))
+                    ret = DialogResult.Cancel;
+
+                if (ret == DialogResult.Cancel)
                 {
                     // Cancelling the close leaves the project, its tab and all loaded-section
                     // bookkeeping untouched.
