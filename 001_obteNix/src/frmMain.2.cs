@@ -190,9 +190,9 @@ namespace obteNix
 
                 //set the window size & adjust its height if needed
                 Size = settings.WindowSize;
-                // When the screen is shorter than the form's maximum height, the form is shrunk to
-                // fit the working area; otherwise the saved height stands.
-                if (workingRect.Height < MaximumSize.Height)
+                // When the screen is shorter than the form, the form is shrunk to fit the working
+                // area; otherwise the saved height stands.
+                if (workingRect.Height < Height)
                     Height = workingRect.Height;
 
 
@@ -215,6 +215,10 @@ namespace obteNix
                 // The centre is computed from the working area's width and height alone, without
                 // adding its X and Y, so the result is relative to the screen's origin.
                 Rectangle workingRect = Screen.GetWorkingArea(Location);
+
+                // a form taller than the screen is shrunk to fit, as a saved size is above
+                if (workingRect.Height < Height)
+                    Height = workingRect.Height;
 
                 // Manual start position is needed for the Location set here to be honoured when
                 // the form is shown.
