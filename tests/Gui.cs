@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -116,6 +117,50 @@ namespace obteNix.Tests
                 timer.Dispose();
             }
             Assert.True(answered, "no " + typeName + " window opened");
+        }
+
+        /// <summary>Runs action and fails if it opens any window (which would otherwise wait forever).</summary>
+        public static void NoWindow(Action action)
+        {
+            string opened = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
+                if (f == null)
+                    return;
+                opened = f.GetType().Name + " \"" + f.Text + "\"";
+                f.Close();
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            Assert.True(opened == null, opened + " opened");
+        }
+
+        static IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
+        }
+
+        /// <summary>Presses the button of a window by its text (a MessageBox's Yes, a dialog's OK).</summary>
+        public static void Press(Form f, string text)
+        {
+            All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
+        }
+
+        /// <summary>Answers a (Mono) file dialog: types path as the file name and presses Open or Save.</summary>
+        public static void ChooseFile(Form f, string path)
+        {
+            Label label = All(f).OfType<Label>().First(x => x.Text == "File name:");
+            All(f).OfType<ComboBox>().OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
+            All(f).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
         }
     }
 }
