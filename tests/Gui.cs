@@ -32,7 +32,8 @@ namespace obteNix.Tests
             });
             try
             {
-                var gui = (Gui)domain.CreateInstanceFromAndUnwrap(typeof(Gui).Assembly.Location, typeof(Gui).FullName);
+                // from the build folder, not the runner's shadow copy, so the programs find their native stand-ins
+                var gui = (Gui)domain.CreateInstanceFromAndUnwrap(Path.Combine(Sandbox.BinDir, Path.GetFileName(typeof(Gui).Assembly.Location)), typeof(Gui).FullName);
                 gui.RunHere(scenario, args, box.Dir);
             }
             finally
