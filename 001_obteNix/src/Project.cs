@@ -2580,6 +2580,7 @@ namespace obteNix
 				#endregion
 
 				#region Rename
+				case NodeTypeOfChange.InfoChange: // EditFileUndoRedo: the node's whole FileFolderInfo is swapped, as for a rename
 				case NodeTypeOfChange.Rename:
 					temp = ((TreeNode)ur.Data).Tag;
 
