@@ -6,9 +6,15 @@ using System.Windows.Forms;
 
 namespace VistaApi
 {
-    public class OpenFileDialog : IDisposable
+    /// <summary>What the open and the save dialog share: the WinForms dialog they hand on to.</summary>
+    public abstract class FileDialog : IDisposable
     {
-        readonly System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
+        protected readonly System.Windows.Forms.FileDialog dialog;
+
+        protected FileDialog(System.Windows.Forms.FileDialog dialog)
+        {
+            this.dialog = dialog;
+        }
 
         public string Filter
         {
@@ -20,17 +26,6 @@ namespace VistaApi
         {
             get { return dialog.FileName; }
             set { dialog.FileName = value; }
-        }
-
-        public bool Multiselect
-        {
-            get { return dialog.Multiselect; }
-            set { dialog.Multiselect = value; }
-        }
-
-        public string[] FileNames
-        {
-            get { return dialog.FileNames; }
         }
 
         public DialogResult ShowDialog()
@@ -44,36 +39,34 @@ namespace VistaApi
         }
     }
 
-    public class SaveFileDialog : IDisposable
+    public class OpenFileDialog : FileDialog
     {
-        readonly System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
+        public OpenFileDialog() : base(new System.Windows.Forms.OpenFileDialog())
+        {
+        }
+
+        public bool Multiselect
+        {
+            get { return ((System.Windows.Forms.OpenFileDialog)dialog).Multiselect; }
+            set { ((System.Windows.Forms.OpenFileDialog)dialog).Multiselect = value; }
+        }
+
+        public string[] FileNames
+        {
+            get { return dialog.FileNames; }
+        }
+    }
+
+    public class SaveFileDialog : FileDialog
+    {
+        public SaveFileDialog() : base(new System.Windows.Forms.SaveFileDialog())
+        {
+        }
 
         public bool AddExtension
         {
             get { return dialog.AddExtension; }
             set { dialog.AddExtension = value; }
-        }
-
-        public string Filter
-        {
-            get { return dialog.Filter; }
-            set { dialog.Filter = value; }
-        }
-
-        public string FileName
-        {
-            get { return dialog.FileName; }
-            set { dialog.FileName = value; }
-        }
-
-        public DialogResult ShowDialog()
-        {
-            return dialog.ShowDialog();
-        }
-
-        public void Dispose()
-        {
-            dialog.Dispose();
         }
     }
 

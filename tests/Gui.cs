@@ -25,6 +25,9 @@ namespace obteNix.Tests
         public static void Run(Sandbox box, Action<frmMain, string> scenario, params string[] args)
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", box[".config"]);
+            // Mono's file dialogs remember their last folder across runs; one since deleted (an old
+            // sandbox) makes the next dialog stop on an error box, so each run starts without it
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono/mwf_config"));
             Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
             AppDomain domain = AppDomain.CreateDomain("designer", null, new AppDomainSetup
             {
