@@ -21,6 +21,8 @@ namespace obteNix.Tests
   </AddVersion>
   <AddVersion><Version>1.1</Version><Changes>Second</Changes>
     <Files dir='basedir'><File source='v1.1/app.exe' /><File source='v1.1/readme.txt' /><File source='v1.1/new.dll' /></Files>
+    <Actions><Action type='StartService' service='svcA'>-a
+b c</Action></Actions>
   </AddVersion>
 </Versions>";
 
@@ -70,6 +72,12 @@ namespace obteNix.Tests
             return Encoding.UTF8.GetString(data).Contains(text);
         }
 
+        /// <summary>An ASCII field of updtdetails.udt, [id][Int32 length][text], one char a byte.</summary>
+        static string Field(byte id, string text)
+        {
+            return (char)id + new string(BitConverter.GetBytes(text.Length).Select(b => (char)b).ToArray()) + text;
+        }
+
         [Fact]
         public void BuildUpdatesMakesAPatchedStepACatchAllAndTheServerFile()
         {
@@ -87,6 +95,10 @@ namespace obteNix.Tests
                 Assert.True(Holds(details, @"base\app.exe") && Holds(details, @"patches\0"));
                 Assert.True(Holds(details, @"base\old.txt") && Holds(details, @"base\gone"));
                 Assert.False(Holds(details, "readme"));
+
+                // each line of a started service's arguments is one argument
+                string bytes = new string(details.Select(b => (char)b).ToArray());
+                Assert.Contains(Field(0x21, "svcA") + Field(0x22, "-a") + Field(0x22, "b c") + "\u00FF", bytes);
 
                 // the patch turns the old file into the new one
                 File.WriteAllBytes(box["patch"], step["patches/0"]);

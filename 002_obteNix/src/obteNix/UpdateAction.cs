@@ -1,14 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using wyUpdate.Common;
 
 namespace obteNix
 {
     /// <summary>
-    /// A service that an update stops or starts. StartServiceArgs is the command line passed to
-    /// a started service.
+    /// A service that an update stops or starts. StartServiceArgs holds the arguments passed to a
+    /// started service, one per line.
     /// </summary>
     public class UpdateAction : ICloneable
     {
@@ -94,74 +92,12 @@ namespace obteNix
         }
 
         /// <summary>
-        /// Splits a command line into arguments the way Windows programs do: spaces and tabs
-        /// separate arguments except inside double quotes; 2n backslashes before a quote give n
-        /// backslashes and the quote opens or closes, 2n+1 give n backslashes and a literal quote;
-        /// other backslashes are literal.
+        /// Splits the arguments text into one argument per line, as the designer's form asks
+        /// ("Put each argument on a new line."); blank lines give no argument.
         /// </summary>
         public static string[] ArgumentsToStringArray(string commandLine)
         {
-            List<string> args = new List<string>();
-            StringBuilder current = new StringBuilder();
-            bool inQuotes = false;
-            bool inArgument = false;
-
-            for (int i = 0; i < commandLine.Length; i++)
-            {
-                char c = commandLine[i];
-
-                if (c == '\\')
-                {
-                    int backslashes = 0;
-
-                    while (i < commandLine.Length && commandLine[i] == '\\')
-                    {
-                        backslashes++;
-                        i++;
-                    }
-
-                    inArgument = true;
-
-                    if (i < commandLine.Length && commandLine[i] == '"')
-                    {
-                        current.Append('\\', backslashes / 2);
-
-                        if (backslashes % 2 == 1)
-                            current.Append('"');
-                        else
-                            inQuotes = !inQuotes;
-                    }
-                    else
-                    {
-                        current.Append('\\', backslashes);
-                        i--; // look at the character after the backslashes again
-                    }
-                }
-                else if (c == '"')
-                {
-                    inArgument = true;
-                    inQuotes = !inQuotes;
-                }
-                else if ((c == ' ' || c == '\t') && !inQuotes)
-                {
-                    if (inArgument)
-                    {
-                        args.Add(current.ToString());
-                        current.Length = 0;
-                        inArgument = false;
-                    }
-                }
-                else
-                {
-                    inArgument = true;
-                    current.Append(c);
-                }
-            }
-
-            if (inArgument)
-                args.Add(current.ToString());
-
-            return args.ToArray();
+            return commandLine.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         /// <summary>
