@@ -111,7 +111,8 @@ namespace obteNix
             if (string.IsNullOrEmpty(StartServiceArgs))
                 return "Start service \"" + ServiceName + "\"";
 
-            return "Start service \"" + ServiceName + "\" with arguments: " + StartServiceArgs;
+            // one line in the list: the arguments, one a line in the box, are listed with commas
+            return "Start service \"" + ServiceName + "\" with arguments: " + string.Join(", ", ArgumentsToStringArray(StartServiceArgs));
         }
     }
 }
