@@ -85,6 +85,36 @@ namespace obteNix.Tests
         }
 
         [Fact]
+        public void RemovingTheSelectedVersionLeavesTheOtherTabsTheirCaptionsThroughUndoAndRedo()
+        {
+            using (var box = new Sandbox())
+                Gui.Run(box, (form, dir) =>
+                {
+                    Gui.Click(form, "NewProject");
+                    Show(form, 0);
+                    Gui.Click(form, "RevisionsTabStrip_NewTabClick");
+                    Gui.Click(form, "RevisionsTabStrip_NewTabClick");
+                    var strip = Gui.Field<wyDay.Controls.TabStrip>(form, "RevisionsTabStrip");
+                    strip.Select(0);
+                    Application.DoEvents();
+
+                    Set(form, "RevisionContextOver", 0);
+                    Gui.Click(form, "mnuRemoveVersion_Click");
+                    Assert.Equal(new[] { "1.1", "1.2" }, Tabs(form));
+                    Assert.Equal("1.1", Gui.Field<TextBox>(form, "txtCurrentVersion").Text);
+
+                    Gui.Click(form, "mnuUndo_Click");
+                    Assert.Equal(new[] { "1.0", "1.1", "1.2" }, Tabs(form));
+                    Assert.Equal(new[] { 0, 1, 2 }, Proj(form).Revisions.Select(r => r.RevisionIndex).ToArray());
+
+                    Gui.Click(form, "mnuRedo_Click");
+                    Assert.Equal(new[] { "1.1", "1.2" }, Tabs(form));
+                    Assert.Equal(new[] { "1.1", "1.2" }, Versions(form));
+                    Assert.Equal(strip.Tabs[strip.SelectedIndex].Text, Gui.Field<TextBox>(form, "txtCurrentVersion").Text);
+                });
+        }
+
+        [Fact]
         public void FilesChosenInTheFileDialogAreAddedAndUndone()
         {
             using (var box = new Sandbox())

@@ -1976,16 +1976,16 @@ namespace obteNix
 			Control lastTab = (Control)RevisionTabStrip.Tabs[RevisionTabStrip.Tabs.Count - 1];
 			Rectangle TSModified = new Rectangle(lastTab.Location, lastTab.Size);
 
+			//dec. the indexes of all the following versions (before the tab closes: closing the
+			//selected tab selects another and fills the fields from its index)
+			for (int i = ((Revision)ur.Data).RevisionIndex; i < Revisions.Count; i++)
+					Revisions[i].RevisionIndex --;
+
 			//update the tab strip
 			RevisionTabStrip.CloseTab(((Revision) ur.Data).RevisionIndex);
 
 			RevisionTabStrip.Invalidate(TSModified);
 			RevisionTabStrip.Update();
-			
-			//dec. the indexes of all the following versions
-			for (int i = ((Revision)ur.Data).RevisionIndex; i < Revisions.Count; i++)
-					Revisions[i].RevisionIndex --;
-
 
 			VersionDataDirty = true;
 		}
