@@ -67,6 +67,7 @@ namespace obteNix.Tests
         static string PanelState(frmMain form)
         {
             var status = Gui.Field<Control>(form, "statusPanel");
+            Gui.Inside(form, status);
             return status.Visible + " " + Gui.Field<object>(status, "status") + ": " + status.Text;
         }
 

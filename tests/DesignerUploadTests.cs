@@ -221,6 +221,7 @@ namespace obteNix.Tests
                 {
                     var status = Gui.Field<Control>(form, "statusPanel");
                     var progress = Gui.Field<ProgressBar>(form, "progress");
+                    Gui.Inside(form, status);
                     var texts = new List<string>();
                     status.TextChanged += (s, e) => texts.Add(status.Text + " " + progress.Value + "%");
                     bool bad = File.Exists(Path.Combine(dir, "bad"));

@@ -423,6 +423,8 @@ namespace obteNix.Tests
                     Gui.Click(form, "NewProject");
                     Show(form, 2);
                     var tree = Gui.Field<TreeView>(form, "treeRegistry");
+                    // the editor beside the tree gets at least its minimum width from the start
+                    Assert.True(Gui.Field<SplitContainer>(form, "regSplit").Panel2.Width >= 270);
 
                     AddReg(form, 2, 2, @"Software\Demo", null, 0, null);
                     AddReg(form, 0, 3, @"Software\Demo", "Level", 4, "42");
@@ -580,6 +582,8 @@ namespace obteNix.Tests
                     string[] d = System.IO.File.ReadAllLines(dir + "/data.txt");
                     Show(form, 2);
                     var tree = Gui.Field<TreeView>(form, "treeRegistry");
+                    // the editor beside the tree gets at least its minimum width from the start
+                    Assert.True(Gui.Field<SplitContainer>(form, "regSplit").Panel2.Width >= 270);
                     for (int kind = 0; kind < 6; kind++)
                     {
                         tree.SelectedNode = All(tree.Nodes).Single(n => n.Tag is RegChange && ((RegChange)n.Tag).ValueName == "k" + kind);

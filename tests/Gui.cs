@@ -89,6 +89,12 @@ namespace obteNix.Tests
             Call(form, handler, null, EventArgs.Empty);
         }
 
+        /// <summary>Fails unless a control placed on the form lies inside the form's client area.</summary>
+        public static void Inside(frmMain form, Control control)
+        {
+            Assert.True(form.ClientRectangle.Contains(control.Bounds), control.Name + " " + control.Bounds + " is outside " + form.ClientRectangle);
+        }
+
         public static T Field<T>(object target, string name)
         {
             return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);

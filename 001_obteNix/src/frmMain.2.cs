@@ -58,6 +58,8 @@ namespace obteNix
 
             regSplit.Panel1MinSize = 200;
             regSplit.Panel2MinSize = 270;
+            // Windows moves the splitter to give the fixed Panel2 its minimum; Mono does not
+            regSplit.SplitterDistance = regSplit.Width - regSplit.SplitterWidth - regSplit.Panel2MinSize;
 
             //Setup the custom tab designer
             ProjectsTabStrip.Add("Start Page", pageStart, false);
@@ -141,10 +143,6 @@ namespace obteNix
 
             errorContainer.ItemDoubleClicked += errorContainer_ItemDoubleClicked;
 
-            //Move the status panel to the bottom of the window
-
-            statusPanel.Top = statusPanel.Parent.ClientRectangle.Height - statusPanel.Height - 5;
-
             linkVideoTutorial.Font = new Font(Font.FontFamily, 14);
         }
 
@@ -216,9 +214,11 @@ namespace obteNix
                 // adding its X and Y, so the result is relative to the screen's origin.
                 Rectangle workingRect = Screen.GetWorkingArea(Location);
 
-                // a form taller than the screen is shrunk to fit, as a saved size is above
+                // a form taller or wider than the screen is shrunk to fit, as a saved height is above
                 if (workingRect.Height < Height)
                     Height = workingRect.Height;
+                if (workingRect.Width < Width)
+                    Width = workingRect.Width;
 
                 // Manual start position is needed for the Location set here to be honoured when
                 // the form is shown.
@@ -231,6 +231,11 @@ namespace obteNix
             // sight.
             if (settings.WindowState != FormWindowState.Minimized)
                 WindowState = settings.WindowState;
+
+            //Move the status panel to the bottom right of the window (once the window is fitted to
+            //the screen: Mono does not move the hidden, anchored panel when the window shrinks)
+            statusPanel.Top = statusPanel.Parent.ClientRectangle.Height - statusPanel.Height - 5;
+            statusPanel.Left = statusPanel.Parent.ClientRectangle.Width - statusPanel.Width - 5;
 
             // A project given on the command line is opened only after the window is placed,
             // whether setup runs from OnLoad or after an aborted close for install.
