@@ -205,6 +205,21 @@ namespace obteNix.Tests
             }
         }
 
+        /// <summary>The SFTP client that was cancelled once sends every file when it uploads again.</summary>
+        [Fact]
+        public void AnSftpUploadAfterACancelledOneSendsTheFiles()
+        {
+            using (var box = new Sandbox())
+            {
+                UploadSite site = Site("SFTP", box.Dir, out string local, out Server server);
+                var sftp = new SFTP();
+                sftp.Cancel();
+                sftp.Upload(new System.Collections.Generic.List<string> { box.Write("a.txt", "a"), box.Write("b.txt", "b") },
+                            site.Username, site.Password, site.HostAddress, site.Port, site.Path, true);
+                Assert.Equal(new[] { "a.txt", "b.txt" }, server.Files(local));
+            }
+        }
+
         [Theory]
         [InlineData("/upload", "You must build your update before anything can be uploaded.")]
         [InlineData("/bu|/upload|nosite", "You need to add at least one FTP site before you can upload your update.")]

@@ -75,11 +75,15 @@ namespace obteNix.Tests
             {
                 UserLanguage(box, "French", "fr-FR", "Suivant");
                 UserLanguage(box, "French (mine)", "FR-fr", "Continuer");
+                // a file without a culture, and one cut short, are no languages
+                box.Write(".config/wyUpdate/Languages/German.xml", "<Translation><Lang>Deutsch</Lang><LangEn>German</LangEn></Translation>");
+                box.Write(".config/wyUpdate/Languages/Broken.xml", "<Translation><Lang>Fr");
                 Gui.Run(box, (form, dir) =>
                 {
                     Gui.Click(form, "NewProject");
                     Page(form, 0, 2);
                     Project p = Current(form);
+                    Assert.Equal(new[] { "English", "French", "French (mine)" }, Gui.Field<ListView>(form, "listLanguages").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t).ToArray());
                     Assert.True(Item(form, "English").Checked);
 
                     Item(form, "French").Checked = true;
@@ -157,6 +161,12 @@ namespace obteNix.Tests
                     Gui.Click(form, "btnEditLanguage_Click");
                     Assert.Equal("Weiter", Gui.Field<Control>(form, "txtLangNextT").Text);
                     Assert.Equal("Apply changes", Gui.Field<Control>(form, "btnApplyLangTemp").Text);
+
+                    // a name the file system refuses leaves the language and its file as they were
+                    Type(form, "txtLangEngName", "German/Austria");
+                    Gui.Answering("MessageBox", f => f.Close(), () => Gui.Click(form, "btnApplyLangTemp_Click"));
+                    Assert.True(File.Exists(Path.Combine(dir, ".config/wyUpdate/Languages/German.xml")));
+                    Assert.Equal(new[] { "English", "German" }, Gui.Field<ListView>(form, "listLanguages").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
 
                     Type(form, "txtLangEngName", "German (Austria)");
                     Type(form, "txtLangCultureName", "de-AT");

@@ -226,14 +226,27 @@ namespace obteNix.Tests
                     status.TextChanged += (s, e) => texts.Add(status.Text + " " + progress.Value + "%");
                     bool bad = File.Exists(Path.Combine(dir, "bad"));
 
-                    Gui.Call(form, "ShowRegularPanel", "Upload the Updates", null, Gui.Field<Control>(form, "panUploadFiles"));
-                    Gui.Click(form, "btnUploadUpdates_Click");
-                    var until = DateTime.Now.AddSeconds(30);
-                    while (Gui.Field<AsyncStepOn>(form, "asyncStepOn") != AsyncStepOn.Idle && DateTime.Now < until)
+                    void Wait()
                     {
-                        Application.DoEvents();
-                        System.Threading.Thread.Sleep(10);
+                        var until = DateTime.Now.AddSeconds(30);
+                        while (Gui.Field<AsyncStepOn>(form, "asyncStepOn") != AsyncStepOn.Idle && DateTime.Now < until)
+                        {
+                            Application.DoEvents();
+                            System.Threading.Thread.Sleep(10);
+                        }
                     }
+
+                    Gui.Call(form, "ShowRegularPanel", "Upload the Updates", null, Gui.Field<Control>(form, "panUploadFiles"));
+                    if (!bad)
+                    {
+                        // an upload cancelled at once tells of no success
+                        Gui.Click(form, "btnUploadUpdates_Click");
+                        Gui.Click(form, "btnCancelWorkQue_Click");
+                        Wait();
+                        Assert.DoesNotContain("success", status.Text);
+                    }
+                    Gui.Click(form, "btnUploadUpdates_Click");
+                    Wait();
 
                     Assert.Equal(AsyncStepOn.Idle, Gui.Field<AsyncStepOn>(form, "asyncStepOn"));
                     Assert.True(Gui.Field<Control>(form, "btnUploadUpdates").Enabled);

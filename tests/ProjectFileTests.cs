@@ -27,7 +27,7 @@ namespace obteNix.Tests
                     ProductName = "Demo", CompanyName = "Example Co", Filename = box["demo.wyp"], ClientTheme = "Blank",
                     CloseWyUpdateOnSuccess = true, CustomWyUpdateTitle = "Updater", wyUpdateNET4Version = true,
                     DeltaCompressionEnabled = false, ZipCompressionLevel = 5, CreateCatchAllUpdate = false,
-                    EncryptUpdatesWithPass = true, EncryptPassword = "secret", NoUpdateToLatestLinkText = "Get it",
+                    EncryptUpdatesWithPass = true, EncryptPassword = "secret", PasswordInClient = false, NoUpdateToLatestLinkText = "Get it",
                     NoUpdateToLatestLinkURL = "http://127.0.0.1/get", UpdatesOutputDir = "out"
                 };
                 p.Revisions[0].Changes = "First";
@@ -87,7 +87,7 @@ namespace obteNix.Tests
                 Assert.Equal(new[] { "1.0", "1.1" }, q.Revisions.Select(v => v.Version).ToArray());
                 Assert.Equal(new[] { "First", "Second" }, q.Revisions.Select(v => v.Changes).ToArray());
                 foreach (var f in new[] { "ProductName", "CompanyName", "ClientTheme", "CustomWyUpdateTitle", "EncryptPassword", "NoUpdateToLatestLinkText", "NoUpdateToLatestLinkURL", "UpdatesOutputDir", "GUID",
-                                          "CloseWyUpdateOnSuccess", "wyUpdateNET4Version", "DeltaCompressionEnabled", "ZipCompressionLevel", "CreateCatchAllUpdate", "EncryptUpdatesWithPass" })
+                                          "CloseWyUpdateOnSuccess", "wyUpdateNET4Version", "DeltaCompressionEnabled", "ZipCompressionLevel", "CreateCatchAllUpdate", "EncryptUpdatesWithPass", "PasswordInClient" })
                 {
                     var field = typeof(Project).GetField(f);
                     Assert.Equal(field.GetValue(p), field.GetValue(q));
@@ -147,6 +147,13 @@ namespace obteNix.Tests
                 for (int j = 0; j < ordered.Length; j++)
                     Assert.Equal(i.CompareTo(j), System.Math.Sign(VersionTools.Compare(ordered[i], ordered[j])));
             Assert.Equal(0, VersionTools.Compare("1.01", "1.1"));
+        }
+
+        [Fact]
+        public void AShareFolderNamedWithoutABackslashHasNoFolderAbove()
+        {
+            Assert.Equal(@"\\srv\a", SFTP.GetUpDirectory(@"\\srv\a\b\", UploadSiteType.WindowsFileShare));
+            Assert.Equal("updates", SFTP.GetUpDirectory("updates", UploadSiteType.WindowsFileShare));
         }
 
         [Fact]

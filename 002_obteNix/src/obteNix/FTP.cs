@@ -87,7 +87,8 @@ namespace obteNix
             //This operation could be synchronous or asynchronous depending on whether this function had an attached Sender
             if (Async)
             {
-                if (Errors != null && cancelled == false)
+                // a cancelled run reports no success, even without errors
+                if (Errors.Count > 0 || cancelled)
                     Sender.BeginInvoke(SenderDelegate, 100, true, null, Errors);
                 else
                     Sender.BeginInvoke(SenderDelegate, 100, true, "Uploaded files successfully", null);
@@ -206,8 +207,10 @@ namespace obteNix
                         TotalFilesize = new FileInfo(FileLocations[i]).Length;
                         TransferredSoFar = 0;
 
+                        // the loop is left so that what follows it releases the site; the next
+                        // site's check then ends the run
                         if (cancelled)
-                            return;
+                            break;
 
                         if (Async)
                             ReportStatus("Uploading file " + (i + 1) + " of " + FileLocations.Count + " to S3 \"" + site.Bucket + "\"...");
@@ -274,8 +277,10 @@ namespace obteNix
                         TotalFilesize = new FileInfo(FileLocations[i]).Length;
                         TransferredSoFar = 0;
 
+                        // the loop is left so that what follows it releases the site; the next
+                        // site's check then ends the run
                         if (cancelled)
-                            return;
+                            break;
 
                         if (Async)
                             ReportStatus("Uploading file " + (i + 1) + " of " + FileLocations.Count + " to " + site.HostAddress + "...");

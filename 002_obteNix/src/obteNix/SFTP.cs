@@ -171,6 +171,10 @@ namespace obteNix
 
                 //then go
                 pos = path.LastIndexOf('\\');
+
+                // a folder named without a backslash has no folder above it
+                if (pos == -1)
+                    return path;
             }
             else
             {
@@ -330,6 +334,9 @@ namespace obteNix
         public void Upload(List<string> files, string username, 
             string pass, string hostAddr, ushort port, string path, bool async)
         {
+            // a Cancel of an earlier upload doesn't stop this one
+            canceled = false;
+
             if (!Initialized)
             {
                 if (Native.Initialize())

@@ -661,6 +661,10 @@ namespace obteNix
                     reader.Close();
             }
 
+            // a language needs a name, the English name, and the culture
+            if (langInfo.EnglishName == null || langInfo.NativeName == null || langInfo.Culture == null)
+                return null;
+
             return langInfo;
         }
 

@@ -56,14 +56,15 @@ namespace obtenix.cmd
             string sVersion = CmdLine["vs"];
             string eVersion = CmdLine["ve"];
 
-            // Convert.ToBoolean accepts only "true" or "false", in any case.
-            if (CmdLine["catchall"] != null)
-                CreateCatchAll = Convert.ToBoolean(CmdLine["catchall"]);
-
             ProductKeyType keyType;
 
             try
             {
+                // Convert.ToBoolean accepts only "true" or "false", in any case; another value
+                // ends the run with its error.
+                if (CmdLine["catchall"] != null)
+                    CreateCatchAll = Convert.ToBoolean(CmdLine["catchall"]);
+
                 // The licence check and the trial use come before the project is loaded. A run
                 // with an expired trial and no product key does nothing else.
                 keyType = ProductKey.GetProductType();
