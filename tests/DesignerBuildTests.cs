@@ -243,19 +243,20 @@ namespace obteNix.Tests
                 Gui.Run(box, (form, dir) =>
                 {
                     Gui.Field<IupToolbox>(form, "designerToolbox").Select(2, 1);
-                    // Cancel is clicked as soon as the panel tells of the first patch
-                    bool cancelled = false;
+                    // as soon as the panel tells of the first patch, closing the project is
+                    // answered No (the project and its build go on), then Cancel is clicked
+                    bool patching = false, cancelled = false;
                     var status = Gui.Field<Control>(form, "statusPanel");
-                    status.TextChanged += (s, e) =>
-                    {
-                        if (!cancelled && status.Text.StartsWith("Creating patch for"))
-                        {
-                            Gui.Click(form, "btnCancelWorkQue_Click");
-                            cancelled = true;
-                        }
-                    };
+                    status.TextChanged += (s, e) => patching |= status.Text.StartsWith("Creating patch for");
                     Gui.Click(form, "btnBuildUpdate_Click");
                     var builder = Gui.Field<UpdateBuilder>(form, "updateBuilder");
+                    while (!patching && Gui.Field<AsyncStepOn>(form, "asyncStepOn") != AsyncStepOn.Idle)
+                        Application.DoEvents();
+                    Gui.Answering("MessageBox", f => Gui.Press(f, "No"), () => Gui.Click(form, "closeMenuItem_Click"));
+                    Assert.Equal(2, Gui.Field<TabStrip>(form, "ProjectsTabStrip").Tabs.Count);
+                    Assert.Equal(AsyncStepOn.BuildingUpdate, Gui.Field<AsyncStepOn>(form, "asyncStepOn"));
+                    Gui.Click(form, "btnCancelWorkQue_Click");
+                    cancelled = true;
                     WaitForIdle(form);
 
                     Assert.True(cancelled && builder.IsCancelled());

@@ -27,7 +27,9 @@ namespace obteNix.Tests
 
         static void SecondProject(Sandbox box)
         {
-            new Project(null) { ProductName = "Other", Filename = box["other.wyp"] }.SaveProject(false);
+            var other = new Project(null) { ProductName = "Other", Filename = box["other.wyp"] };
+            other.Revisions.Add(new Revision(other, 1) { Version = "2.0" });
+            other.SaveProject(false);
         }
 
         [Fact]
@@ -71,6 +73,16 @@ namespace obteNix.Tests
                     Gui.Answering("DialogForm", f => Gui.ChooseFile(f, Path.Combine(dir, "other.wyp")), () => Gui.Click(form, "OpenProject_Click"));
                     Assert.Equal(new[] { "Demo", "Other" }, Projects(form).Select(p => p.ProductName));
                     Assert.Equal(2, Gui.Field<TabStrip>(form, "ProjectsTabStrip").SelectedIndex);
+
+                    // after the tab before it closes, a project then opened shows its own versions
+                    var toolbox = Gui.Field<IupToolbox>(form, "designerToolbox");
+                    toolbox.Select(1, 0);
+                    toolbox.Select(0, 0);
+                    Gui.Field<TabStrip>(form, "ProjectsTabStrip").CloseTab(1);
+                    Gui.Click(form, "NewProject");
+                    toolbox.Select(1, 0);
+                    Application.DoEvents();
+                    Assert.Equal(new[] { "1.0" }, Gui.Field<TabStrip>(form, "RevisionsTabStrip").Tabs.Select(t => t.Text));
 
                     form.Close();
                 }, box["demo.wyp"]);
@@ -286,6 +298,17 @@ namespace obteNix.Tests
                     Assert.Equal("out", project.UpdatesOutputDir);
                     Assert.Equal(!catchAll, project.CreateCatchAllUpdate);
                     Assert.True(project.IsDirty);
+
+                    // Cancel closes the dialog as cancelled and leaves the project as it was
+                    Form cancelled = null;
+                    Gui.Answering("frmProperties", f =>
+                    {
+                        cancelled = f;
+                        Gui.Field<TextBox>(f, "txtwyUpdateTitle").Text = "Other";
+                        Gui.Press(f, "Cancel");
+                    }, () => Gui.Click(form, "mnuProperties_Click"));
+                    Assert.Equal(DialogResult.Cancel, cancelled.DialogResult);
+                    Assert.Equal("Demo updater", project.CustomWyUpdateTitle);
                 }, box["demo.wyp"]);
             }
         }
@@ -306,11 +329,19 @@ namespace obteNix.Tests
                     }, () => Gui.Click(form, "mnuDesignerOptions_Click"));
 
                     Assert.Equal("/proxy:\"http://127.0.0.1:3128\"", Gui.Field<AutomaticUpdater>(form, "automaticUpdater").wyUpdateCommandline);
+
+                    // an emptied port box doesn't stop another proxy choice from being kept
+                    Gui.Answering("frmDesignerOptions", f =>
+                    {
+                        Gui.Field<TextBox>(f, "txtProxyPort").Text = "";
+                        Gui.Field<RadioButton>(f, "radDisableProxy").Checked = true;
+                        Gui.Press(f, "OK");
+                    }, () => Gui.Click(form, "mnuDesignerOptions_Click"));
                     form.Close();
 
                     var saved = new Settings();
                     saved.LoadSettings();
-                    Assert.Equal(ProxyType.CustomProxy, saved.ProxyType);
+                    Assert.Equal(ProxyType.NoProxy, saved.ProxyType);
                     Assert.Equal("127.0.0.1", saved.ProxyAddress);
                     Assert.Equal(3128, saved.ProxyPort);
                     Assert.Equal(EnterpriseDT.Net.Ftp.FTPConnectMode.ACTIVE, saved.FTPConnectMode);

@@ -410,6 +410,12 @@ namespace obteNix.Tests
                     for (int i = 0; i < 3; i++)
                         Gui.Click(form, "mnuRedo_Click");
                     Assert.Equal("Starts the app", ((FileFolderInfo)Node(bin, "Start app.lnk").Tag).ShortcutInfo.Description);
+
+                    // with nothing selected, the shortcut goes into the first folder and points at it
+                    tree.SelectedNode = null;
+                    Gui.Click(form, "mnuCreateShortcut_Click");
+                    EndEdit(tree, null);
+                    Assert.Equal("%basedir%", ((FileFolderInfo)Node(root, "Your program's folder.lnk").Tag).ShortcutInfo.Path);
                 });
             }
         }
@@ -452,6 +458,18 @@ namespace obteNix.Tests
                     for (int i = 0; i < 4; i++)
                         Gui.Click(form, "mnuRedo_Click");
                     Assert.Equal(new[] { @"HKEY_LOCAL_MACHINE\Software\Demo\Level: 7" }, Regs(tree));
+
+                    // an edit left by selecting another change lands on the change edited, and its
+                    // undo finds that change beside a subkey of its key
+                    AddReg(form, 0, 3, @"Software\Demo\Sub", "Name", 0, "x");
+                    tree.SelectedNode = Reg(tree, "Level: 7");
+                    Gui.Click(form, "btnEditRegMod_Click");
+                    Gui.Field<Control>(form, "txtRegValueName").Text = "Depth";
+                    tree.SelectedNode = Reg(tree, "Name: x");
+                    Application.DoEvents();
+                    Assert.Equal(new[] { @"HKEY_LOCAL_MACHINE\Software\Demo\Sub\Name: x", @"HKEY_LOCAL_MACHINE\Software\Demo\Depth: 7" }, Regs(tree));
+                    Gui.Click(form, "mnuUndo_Click");
+                    Assert.Equal(new[] { @"HKEY_LOCAL_MACHINE\Software\Demo\Sub\Name: x", @"HKEY_LOCAL_MACHINE\Software\Demo\Level: 7" }, Regs(tree));
                 });
         }
 

@@ -1867,8 +1867,8 @@ namespace obteNix
 				if (EncryptUpdatesWithPass)
 					WriteFiles.WriteBool(fs, IUPDPro.UpdateEncryption, true);
 
-				if (PasswordInClient)
-					WriteFiles.WriteBool(fs, IUPDPro.PasswordInClient, true);
+				// written either way: a project without the tag reads as true
+				WriteFiles.WriteBool(fs, IUPDPro.PasswordInClient, PasswordInClient);
 				#endregion
 			
 				//end file

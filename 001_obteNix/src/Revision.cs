@@ -716,7 +716,8 @@ namespace obteNix
                 // when you are at the end of the subkeys in the tree
                 if (nodeIndex == tree.Count)
                 {
-                    if (CompareRegChanges(reg, (RegChange)node.Nodes[i].Tag) == 0)
+                    // subkey nodes (tag null or a string) sort before the changes and are passed over
+                    if (node.Nodes[i].Tag is RegChange && CompareRegChanges(reg, (RegChange)node.Nodes[i].Tag) == 0)
                         return node.Nodes[i];
 
                     // if it doesnt match, no need to further investigate since the keys are specific

@@ -650,7 +650,7 @@ namespace obteNix
             }
             
             if(Async)
-                Sender.BeginInvoke(SenderDelegate, 100, true, "Updates built successfully", null);
+                Sender.BeginInvoke(SenderDelegate, 100, true, canceled ? string.Empty : "Updates built successfully", null);
         }
         /// <summary>
         /// Overall percent is the finished-step share plus this step's sub-step share. For example,

@@ -161,7 +161,10 @@ namespace obteNix
 
             // Reached only once the proxy has been applied, so a rejected proxy leaves settings
             // unchanged.
-            settings.ProxyPort = int.Parse(txtProxyPort.Text);
+            // an empty port, or one too large, keeps the port saved before
+            int port;
+            if (int.TryParse(txtProxyPort.Text, out port))
+                settings.ProxyPort = port;
             settings.ProxyType = newType;
             settings.ProxyAddress = txtProxyAddr.Text;
             settings.ProxyBypassForLocal = chkBypassProxyLocal.Checked;
@@ -241,7 +244,7 @@ namespace obteNix
             // btnCancel
             // 
             this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.btnCancel.Location = new System.Drawing.Point(348, 449);
             this.btnCancel.Name = "btnCancel";

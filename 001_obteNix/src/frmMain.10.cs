@@ -23,7 +23,7 @@ namespace obteNix
             this.btnRemoveTheme.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.btnRemoveTheme.Image = global::obteNix.Properties.Resources.list_remove;
             this.btnRemoveTheme.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.btnRemoveTheme.Location = new System.Drawing.Point(471, 216);
+            this.btnRemoveTheme.Location = new System.Drawing.Point(510, 216);
             this.btnRemoveTheme.Name = "btnRemoveTheme";
             this.btnRemoveTheme.Size = new System.Drawing.Size(64, 23);
             this.btnRemoveTheme.TabIndex = 4;

@@ -334,13 +334,13 @@ namespace obteNix
         void mnuCreateShortcut_Click(object sender, EventArgs e)
         {
             TreeNode tn;
+            // With nothing selected, the shortcut is made to the first root folder.
+            TreeNode target = treeFiles.SelectedNode ?? treeFiles.Nodes[0];
 
             // The shortcut is named after the selected item without its extension, so "app.exe"
             // gives "app.lnk".
-            FileFolderInfo shortcutInfo = new FileFolderInfo(Path.GetFileNameWithoutExtension(treeFiles.SelectedNode.Text) + ".lnk", FileFolderType.File);
-            // Uses treeFiles.SelectedNode before the null check below, so a selection is required
-            // to reach this method's later branches.
-            shortcutInfo.ShortcutInfo = GetShortcut(treeFiles.SelectedNode);
+            FileFolderInfo shortcutInfo = new FileFolderInfo(Path.GetFileNameWithoutExtension(target.Text) + ".lnk", FileFolderType.File);
+            shortcutInfo.ShortcutInfo = GetShortcut(target);
 
             if(treeFiles.SelectedNode != null)
             {
@@ -370,15 +370,16 @@ namespace obteNix
         /// <summary>
         /// Builds paths relative to %basedir% from the tree position of target. For "app.exe" in
         /// folder "bin" under the root, WorkingDirectory is "%basedir%\bin" and Path is
-        /// "%basedir%\bin\app.exe". The root node's text is never included.
+        /// "%basedir%\bin\app.exe". The root node's text is never included, so a root folder
+        /// gives "%basedir%" for both.
         /// </summary>
         static ShortcutInfo GetShortcut(TreeNode target)
         {
             var shortcutInfo = new ShortcutInfo();
             var workingDir = new StringBuilder();
 
-            string nodeText = target.Text;
-            target = target.Parent;
+            string nodeText = target.Parent == null ? "" : "\\" + target.Text;
+            target = target.Parent ?? target;
 
             // Stops at the node that has no parent, so the top-level node's own name is left out
             // of the path.
@@ -392,7 +393,7 @@ namespace obteNix
 
             shortcutInfo.WorkingDirectory = workingDir.ToString();
 
-            workingDir.Append("\\" + nodeText);
+            workingDir.Append(nodeText);
 
             shortcutInfo.Path = workingDir.ToString();
 

@@ -189,7 +189,7 @@ void FileInfoUndoRedo(TreeNode node, Control control, object previousData)
             // Adding an identical change would put a no-op step on the undo stack, so it is
             // skipped.
             if(!CurrentRevision.AreRegChangesEqual(regMod, prevNodeMod))//make sure there we're actually a change
-                CurrentRevision.AddRegistryMod(regMod, treeRegistry.SelectedNode, true);
+                CurrentRevision.AddRegistryMod(regMod, sender is RegChange ? CurrentRevision.SelectedRegistry : treeRegistry.SelectedNode, true);
 
             // Called from AfterSelect, EndRegEdit is skipped because that handler restores the
             // fields and clears the editing flag itself.

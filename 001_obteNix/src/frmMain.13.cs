@@ -288,8 +288,7 @@ namespace obteNix
         }
 
         /// <summary>
-        /// The predefined folders can't be deleted, renamed or have a shortcut made to them
-        /// (GetShortcut needs a parent folder).
+        /// The predefined folders can't be deleted, renamed or have a shortcut made to them.
         /// </summary>
         void ShowTreeFilesMenu(Point loc)
         {

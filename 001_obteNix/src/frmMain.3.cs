@@ -223,9 +223,8 @@ namespace obteNix
 
                 // store the project in the projectHistoryList
                 ProjectHistoryList.AddHistory(string.IsNullOrEmpty(projToSave.ProductName) ? "[Untitled project]" : projToSave.ProductName, projToSave.Filename);
-                // Uses the selected tab, not the tab of projToSave; when saving a non-current
-                // project from the closing loop, the selected tab's tooltip is updated instead.
-                ProjectsTabStrip.Tabs[ProjectsTabStrip.SelectedIndex].ExtraText = projToSave.Filename;
+                // the tab of projToSave, which need not be the selected one (tab 0 is the start page)
+                ProjectsTabStrip.Tabs[Projects.IndexOf(projToSave) + 1].ExtraText = projToSave.Filename;
 
                 //set the new relative path
                 if (firstTimeSaved &&
@@ -622,11 +621,12 @@ namespace obteNix
                         "Cancel " + (asyncStepOn == AsyncStepOn.BuildingUpdate ? "update building?" : "uploading?"),
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 
-                    // Answering No returns without cancelling the tab close, so the project still
-                    // closes while the async work keeps running and asyncProject still refers to
-                    // it.
+                    // Answering No keeps the project open and its work running.
                     if (ret2 == DialogResult.No)
+                    {
+                        e.Cancel = true;
                         return;
+                    }
 
                     btnCancelWorkQue_Click(null, null);
                 }
@@ -653,6 +653,8 @@ namespace obteNix
 
             if (RevisionTabsLoaded == e.ItemIndex - 1)
                 RevisionTabsLoaded = -1;
+            else if (RevisionTabsLoaded > e.ItemIndex - 1)
+                RevisionTabsLoaded--;
 
             // Only the event handlers are detached here; the tab strip object itself is not
             // removed from pageDesigner by this method.

@@ -245,7 +245,10 @@ namespace obteNix
             else
             {
                 if ((sender != null && CurrentProject == null) || justArtificiallyLeftVersion)
+                {
+                    justArtificiallyLeftVersion = false;
                     return;
+                }
 
                 proj = CurrentProject;
                 rev = CurrentRevision;

@@ -380,8 +380,11 @@ namespace obteNix
                     if (existingLang != null && !existingLang.IsCustom)
                         existingLang = null;
 
-                    // Renaming a custom language means its old entry is replaced by the new file.
-                    if (((LanguageInfo)listLanguages.SelectedItems[0].Tag).IsCustom)
+                    // Renaming a custom language means its old entry is replaced by the new file. A
+                    // new name that is its file's own name is saved in place, as the old entry's
+                    // file goes only after the save.
+                    if (((LanguageInfo)listLanguages.SelectedItems[0].Tag).IsCustom &&
+                        !saveLang.Equals(((LanguageInfo)listLanguages.SelectedItems[0].Tag).FileLocation, StringComparison.OrdinalIgnoreCase))
                         oriLang = (LanguageInfo)listLanguages.SelectedItems[0].Tag;
                 }
 
@@ -415,15 +418,6 @@ namespace obteNix
                 existingLang.ListViewItem.Remove();
             }
 
-            if(oriLang != null)
-            {
-                // The old custom entry is removed before the save. The save below writes the
-                // language under its new file name.
-                Settings.DeleteLanguage(oriLang);
-                oriLang.ListViewItem.Checked = false;
-                oriLang.ListViewItem.Remove();
-            }
-
             try
             {
                 //create a dir if it doesn't exist
@@ -437,6 +431,15 @@ namespace obteNix
             {
                 MessageBox.Show("Failed to save the language file \"" + saveLang + "\". Error details: " + ex.Message);
                 return;
+            }
+
+            if(oriLang != null)
+            {
+                // The old custom entry is removed once the language is saved under its new file
+                // name, so a failed save leaves it as it was.
+                Settings.DeleteLanguage(oriLang);
+                oriLang.ListViewItem.Checked = false;
+                oriLang.ListViewItem.Remove();
             }
 
             // A new settings entry is made when adding or when the old custom entry was removed.

@@ -428,7 +428,7 @@ namespace obteNix
                     linkOpenUpdateFolder.Visible = true;
 
                     //remove the filename of the update file and setting the new path
-                    CurrentProject.BuiltUpdatesOutput =
+                    asyncProject.BuiltUpdatesOutput =
                         Path.GetDirectoryName(asyncProject.UpdateLocalFilenames[asyncProject.UpdateLocalFilenames.Count - 1]) + '\\';
 
                     linkOpenUpdateFolder.Left = lblUpdateStatus.Right;

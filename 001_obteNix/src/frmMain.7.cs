@@ -198,6 +198,8 @@ namespace obteNix
             
             if (settings.ProxyType == ProxyType.CustomProxy)
                 automaticUpdater.wyUpdateCommandline = "/proxy:\"http://" + settings.ProxyAddress + ":" + settings.ProxyPort + "\"";
+            else
+                automaticUpdater.wyUpdateCommandline = null;
         }
 
         void linkBuywyUpdate_Click(object sender, EventArgs e)

@@ -226,10 +226,15 @@ This GUID value should be different for each product you have.");
                 Tools.SetRedraw(this, true);
                 Refresh();
 
+                // the tabs are General, wyUpdate, Update & server files and Signing
                 if(e.ItemIndex == 0)
+                    panGeneral.Focus();
+                else if(e.ItemIndex == 1)
+                    panClient.Focus();
+                else if(e.ItemIndex == 2)
                     panUpdate.Focus();
                 else
-                    panClient.Focus();
+                    panSigning.Focus();
             }
         }
 
