@@ -379,18 +379,12 @@ namespace obteNix
                     existingLang = Settings.FindLanguage(newLang.EnglishName);
                     if (existingLang != null && !existingLang.IsCustom)
                         existingLang = null;
-
-                    // Renaming a custom language means its old entry is replaced by the new file. A
-                    // new name that is its file's own name is saved in place, as the old entry's
-                    // file goes only after the save.
-                    if (((LanguageInfo)listLanguages.SelectedItems[0].Tag).IsCustom &&
-                        !saveLang.Equals(((LanguageInfo)listLanguages.SelectedItems[0].Tag).FileLocation, StringComparison.OrdinalIgnoreCase))
-                        oriLang = (LanguageInfo)listLanguages.SelectedItems[0].Tag;
                 }
 
                 // A custom language whose file path changes, even when only the case of the name
                 // differs, has its old file entry removed. This way two files never remain for one
-                // language.
+                // language. A new name that is its file's own name is saved in place, as the old
+                // entry's file goes only after the save.
                 if (((LanguageInfo) listLanguages.SelectedItems[0].Tag).IsCustom &&
                     !saveLang.Equals(((LanguageInfo) listLanguages.SelectedItems[0].Tag).FileLocation,
                                      StringComparison.OrdinalIgnoreCase))
