@@ -386,22 +386,22 @@ namespace obteNix
 				// The package built from the target has no old tree, so every file is treated as
 				// new. Its deletions come only from deleteForCatchAll. The old tree is rebuilt on
 				// every pass because DiffRevisions removes entries from it as it matches them.
-				object[] RegistryFiles = revisionCurrentIndex == revisionToIndex ? null : RevisionToHashArray(revision);
+				object[] oldRevDirs = revisionCurrentIndex == revisionToIndex ? null : RevisionToHashArray(revision);
 				//each element of the array is a pair for one root folder:
 				//    pair[0] = Hashtable of subdirectories (or null if no subdirectories)
 				//    pair[1] = Hashtable of filenames (or null if no filenames)
 
 
-				if (RegistryFiles != null && RegistryFiles[0] != null && ((object[])RegistryFiles[0])[1] != null)
+				if (oldRevDirs != null && oldRevDirs[0] != null && ((object[])oldRevDirs[0])[1] != null)
 				{
 					 //can't replace client.wyc
-					((Hashtable)((object[]) RegistryFiles[0])[1]).Remove("client.wyc");
+					((Hashtable)((object[]) oldRevDirs[0])[1]).Remove("client.wyc");
 
 					if (!HideWyUpdateIncludedWarning)
 					{
 						//if the project contains a previous version that includes wyUpdate.exe
 						//and if the warning isn't supressed
-						TreeNode wyuNode = ((Hashtable)((object[])RegistryFiles[0])[1])["wyUpdate.exe"] as TreeNode;
+						TreeNode wyuNode = ((Hashtable)((object[])oldRevDirs[0])[1])["wyUpdate.exe"] as TreeNode;
 						FileFolderInfo wyuInfo = wyuNode == null ? null : (FileFolderInfo)wyuNode.Tag;
 
 						if (wyuInfo != null)
@@ -412,59 +412,59 @@ namespace obteNix
 				// The folder index and its prefix must match the FilesFolders slot. The loader and
 				// SaveProject use the same index-to-field mapping, so reordering any of them
 				// desynchronises these prefixes.
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[0] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[0] as object[],
 				              Revisions[revisionToIndex].FilesFolders[0], @"base\", updates[revisionCurrentIndex - revisionFromIndex],
 				              false, deleteForCatchAll);
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[1] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[1] as object[],
 							  Revisions[revisionToIndex].FilesFolders[1], @"comdesktop\", updates[revisionCurrentIndex - revisionFromIndex],
 							  false, deleteForCatchAll);
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[2] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[2] as object[],
 							  Revisions[revisionToIndex].FilesFolders[2], @"curdesk\", updates[revisionCurrentIndex - revisionFromIndex],
 							  false, deleteForCatchAll);
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[3] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[3] as object[],
 				              Revisions[revisionToIndex].FilesFolders[3], @"comstartmenu\", updates[revisionCurrentIndex - revisionFromIndex],
 				              false, deleteForCatchAll);
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[4] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[4] as object[],
 							  Revisions[revisionToIndex].FilesFolders[4], @"curstart\", updates[revisionCurrentIndex - revisionFromIndex],
 							  false, deleteForCatchAll);
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[5] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[5] as object[],
 				              Revisions[revisionToIndex].FilesFolders[5], @"comappdata\", updates[revisionCurrentIndex - revisionFromIndex],
 				              false, deleteForCatchAll);
 
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[6] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[6] as object[],
 							  Revisions[revisionToIndex].FilesFolders[6], @"appdata\", updates[revisionCurrentIndex - revisionFromIndex],
 							  false, deleteForCatchAll);
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[7] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[7] as object[],
 				              Revisions[revisionToIndex].FilesFolders[7], @"lappdata\", updates[revisionCurrentIndex - revisionFromIndex],
 				              false, deleteForCatchAll);
 
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[8] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[8] as object[],
 							  Revisions[revisionToIndex].FilesFolders[8], @"cp86\", updates[revisionCurrentIndex - revisionFromIndex],
 							  false, deleteForCatchAll);
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[9] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[9] as object[],
 				              Revisions[revisionToIndex].FilesFolders[9], @"cp64\", updates[revisionCurrentIndex - revisionFromIndex],
 				              false, deleteForCatchAll);
 
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[10] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[10] as object[],
 							  Revisions[revisionToIndex].FilesFolders[10], @"system\", updates[revisionCurrentIndex - revisionFromIndex],
 							  false, deleteForCatchAll);
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[11] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[11] as object[],
 				              Revisions[revisionToIndex].FilesFolders[11], @"64system\", updates[revisionCurrentIndex - revisionFromIndex],
 				              false, deleteForCatchAll);
 
 
-				DiffRevisions(revision, Revisions[revisionToIndex], RegistryFiles == null ? null : RegistryFiles[12] as object[],
+				DiffRevisions(revision, Revisions[revisionToIndex], oldRevDirs == null ? null : oldRevDirs[12] as object[],
 				              Revisions[revisionToIndex].FilesFolders[12], @"root\", updates[revisionCurrentIndex - revisionFromIndex],
 				              false, deleteForCatchAll);
 
@@ -597,12 +597,12 @@ namespace obteNix
 		/// </summary>
 		private static object[] RevisionToHashArray(Revision revision)
 		{
-			object[] RegistryFiles = new object[13];
+			object[] dirFilePairs = new object[13];
 
 			for (int i = 0; i < 13; i ++)
-				RegistryFiles[i] = NodeToDirFilePair(revision.FilesFolders[i]);
+				dirFilePairs[i] = NodeToDirFilePair(revision.FilesFolders[i]);
 
-			return RegistryFiles;
+			return dirFilePairs;
 		}
 
 		#region Build helpers
