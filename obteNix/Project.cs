@@ -736,24 +736,21 @@ namespace obteNix
 											ElevationType = ffInfo.ElevationType
 										};
 
-					// This is the same object as uFile, not a copy.
-					UpdateFile uDeleteFile = uFile;
-
 					// A delta patch is offered only when the old file exists and is non-empty;
 					// otherwise the full file is packed.
 					if (oldRevClone != null && File.Exists(GetAbsolutePath(oldRevClone.CompletePath)) && new FileInfo(GetAbsolutePath(oldRevClone.CompletePath)).Length > 0)
-						uDeleteFile.DeltaPatchRelativePath = GetAbsolutePath(oldRevClone.CompletePath).Trim();
+						uFile.DeltaPatchRelativePath = GetAbsolutePath(oldRevClone.CompletePath).Trim();
 
 					if (!string.IsNullOrEmpty(ffInfo.CommandLineSwitch))
 					{
 						// These variables are expanded against the new version as the target and
 						// the old version as the source.
-						uDeleteFile.CommandLineArgs = ParseVariableText(ffInfo.CommandLineSwitch,
+						uFile.CommandLineArgs = ParseVariableText(ffInfo.CommandLineSwitch,
 																		new List<string> { "srv_filename", "upd_filename", "file", "product", "company" },
 																		newRev, oldRev);
 					}
 
-					updDetails.UpdateFiles.Add(uDeleteFile);
+					updDetails.UpdateFiles.Add(uFile);
 				}
 				else
 				{
