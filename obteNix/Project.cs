@@ -2231,7 +2231,7 @@ namespace obteNix
 			}
 			if (type == SiteType.UpdateAction)
 			{
-				temp = (UpdateAction)((TreeNode)ur.Data).Tag;
+				temp = ((TreeNode)ur.Data).Tag;
 
 				TreeNode tn = ((TreeNode)ur.Data);
 				if (!UpdateAction.AreEqual((UpdateAction)ur.OtherData, (UpdateAction)temp))
@@ -2275,7 +2275,7 @@ namespace obteNix
 
 			if (temp != (MirrorType)ur.OtherData)
 			{
-				((TreeNode)ur.Data).Tag = (MirrorType)ur.OtherData;
+				((TreeNode)ur.Data).Tag = ur.OtherData;
 				SetSiteIcon((TreeNode)ur.Data);
 				ur.OtherData = temp;
 
