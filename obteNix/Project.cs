@@ -1420,10 +1420,9 @@ namespace obteNix
 							string s = reg.ValueData as string;
 							if (s != null)
 							{
-								StringBuilder newPath = new StringBuilder(260);
+								StringBuilder newPath = new StringBuilder(Revision.MAX_PATH);
 
-								// 16u is the directory attribute flag for the source path.
-								if (Revision.PathRelativePathTo(newPath, ProjectDir, 16u, s, 0u))
+								if (Revision.PathRelativePathTo(newPath, ProjectDir, Revision.FILE_ATTRIBUTE_DIRECTORY, s, Revision.FILE_ATTRIBUTE_FILE))
 								{
 									newPath.Replace(@".\", "", 0, 2);
 									reg.ValueData = newPath.ToString();
