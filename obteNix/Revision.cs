@@ -198,12 +198,12 @@ namespace obteNix
                     LoadFileStructure(fs, SubFolder, ProjectVersion);
                     break;
 
-                case 0x49:  // IsExpanded
+                case (int)ProjectFileStreamMarkers.IsExpanded:
                     if (wyUpdate.Common.ReadFiles.ReadBool(fs))
                         tn.Expand();
                     break;
 
-                case 0x50:
+                case (int)ProjectFileStreamMarkers.IsSelected:
                     if (wyUpdate.Common.ReadFiles.ReadBool(fs))
                         SelectedFilesFolder = tn;
                     break;
@@ -349,10 +349,10 @@ namespace obteNix
                 if (d.Parent == null) //only for the rootish node -- as not to save it for every new nodes
                 {
                     if (d.IsExpanded)
-                        wyUpdate.Common.WriteFiles.WriteBool(fs, 0x49, true);
+                        wyUpdate.Common.WriteFiles.WriteBool(fs, (byte)ProjectFileStreamMarkers.IsExpanded, true);
 
                     if (d == SelectedFilesFolder)
-                        wyUpdate.Common.WriteFiles.WriteBool(fs, 0x50, true);
+                        wyUpdate.Common.WriteFiles.WriteBool(fs, (byte)ProjectFileStreamMarkers.IsSelected, true);
                 }
 
                 fs.WriteByte(0x8F);
