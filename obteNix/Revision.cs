@@ -157,7 +157,7 @@ namespace obteNix
             {
                 // The end byte 0x8F closes only this level; a nested call consumes its own 0x8F,
                 // so the outer loop resumes with the parent's remaining fields.
-                if (wyUpdate.Common.ReadFiles.ReachedEndByte(fs, b, (byte)0x8F)) break;
+                if (wyUpdate.Common.ReadFiles.ReachedEndByte(fs, b, 0x8F)) break;
 
                 switch (b)
                 {
@@ -397,26 +397,20 @@ namespace obteNix
         {
             // Registry undo steps all use group 1, subsection 2, and point at the registry tree
             // view.
-            UndoRedoInfo ur = new UndoRedoInfo(1, 2, this, ParentProject.RegistryTV,
+            return new UndoRedoInfo(1, 2, this, ParentProject.RegistryTV,
                                     reg, null) {TypeOfChange = NodeTypeOfChange.Add};
-
-            return ur;
         }
 
         UndoRedoInfo RenameRegistryUndoRedo(RegChange regCurrent, RegChange regPrevious)
         {
-            UndoRedoInfo ur = new UndoRedoInfo(1, 2, this, ParentProject.RegistryTV,
+            return new UndoRedoInfo(1, 2, this, ParentProject.RegistryTV,
                                     regCurrent, regPrevious) {TypeOfChange = NodeTypeOfChange.Rename};
-
-            return ur;
         }
 
         UndoRedoInfo RemoveRegistryUndoRedo(RegChange reg)
         {
-            UndoRedoInfo ur = new UndoRedoInfo(1, 2, this, ParentProject.RegistryTV,
+            return new UndoRedoInfo(1, 2, this, ParentProject.RegistryTV,
                                     reg, null) {TypeOfChange = NodeTypeOfChange.Remove};
-
-            return ur;
         }
 
         /// <summary>
@@ -425,10 +419,8 @@ namespace obteNix
         /// </summary>
         UndoRedoInfo MultiFileUndoRedo(List<UndoRedoInfo> urInfos)
         {
-            UndoRedoInfo ur = new UndoRedoInfo(1, 2, this, ParentProject.RegistryTV,
+            return new UndoRedoInfo(1, 2, this, ParentProject.RegistryTV,
                                         urInfos, null) { TypeOfChange = NodeTypeOfChange.Rename };
-
-            return ur;
         }
 
         //for the registry stuffs
