@@ -287,10 +287,10 @@ namespace obteNix
         /// </summary>
         public void SetPrivateRSASignKey(string key)
         {
-            var rsaParams = new RSACryptoServiceProvider();
-            rsaParams.FromXmlString(key);
+            var rsa = new RSACryptoServiceProvider();
+            rsa.FromXmlString(key);
 
-            RSAFormatter = new RSAPKCS1SignatureFormatter(rsaParams);
+            RSAFormatter = new RSAPKCS1SignatureFormatter(rsa);
             RSAFormatter.SetHashAlgorithm("SHA1");
         }
 
