@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Security.Cryptography.X509Certificates;
-using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using VistaApi;
 using wyDay.Controls;
 using wyUpdate.Common;
-using Timer = System.Windows.Forms.Timer;
 using TreeView = System.Windows.Forms.TreeView;
 
 namespace obteNix

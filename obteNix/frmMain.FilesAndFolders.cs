@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 using System.Drawing;
-using VistaApi;
 using wyUpdate.Common;
-using wyDay.Controls;
 
 namespace obteNix
 {

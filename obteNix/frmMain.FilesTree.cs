@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
-using VistaApi;
 using wyUpdate.Common;
 using wyDay.Controls;
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Diagnostics;
 using wyDay.Controls;
-using VistaApi;
 using TreeView = VistaApi.TreeView;
 using FolderBrowserDialog = VistaApi.FolderBrowserDialog;
 
