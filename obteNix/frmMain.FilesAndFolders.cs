@@ -578,8 +578,8 @@ namespace obteNix
                         ResizeExtendedFileInfo();
 
                         //.exe, .bat, and .msi should all have the shellexecute options
-                        string lyric = fileFolderInfo.Name.Length >= 4 ? fileFolderInfo.Name.Substring(fileFolderInfo.Name.Length - 4, 4).ToLower() : null;
-                        panFileExtended.Visible = lyric != null && (lyric == ".exe" || lyric == ".bat" || lyric == ".cmd" || lyric == ".msi");
+                        string ext = fileFolderInfo.Name.Length >= 4 ? fileFolderInfo.Name.Substring(fileFolderInfo.Name.Length - 4, 4).ToLower() : null;
+                        panFileExtended.Visible = ext != null && (ext == ".exe" || ext == ".bat" || ext == ".cmd" || ext == ".msi");
 
                         if (panFileExtended.Visible)
                         {
@@ -589,7 +589,7 @@ namespace obteNix
                         else
                         {
                             //DLL and OCX OLE files need to be registered
-                            panCOMReg.Visible = lyric != null && (lyric == ".dll" || lyric == ".ocx");
+                            panCOMReg.Visible = ext != null && (ext == ".dll" || ext == ".ocx");
                         }
                     }
                     else
