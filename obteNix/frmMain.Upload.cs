@@ -146,7 +146,7 @@ namespace obteNix
             newSite.HostAddress = txtUploadHost.Text.Trim().Trim('/', '\\');
             newSite.Username = txtUploadUser.Text;
             newSite.Password = txtUploadPass.Text;
-            newSite.Port = (UInt16)Convert.ToUInt16(txtUploadPort.Text);
+            newSite.Port = Convert.ToUInt16(txtUploadPort.Text);
             // The path is cleaned according to the selected site type, because file shares, S3 and
             // FTP/SFTP format paths differ.
             newSite.Path = SFTP.CleanPath(txtUploadDir.Text, (UploadSiteType)cmbUploadServerType.SelectedIndex);
@@ -570,14 +570,14 @@ namespace obteNix
 
                 ShowServerBrowser();
             }
-            catch (Exception a)
+            catch (Exception ex)
             {
                 if (sBrowser.ConnectedTo == ConnectedTo.Nothing)
-                    MessageBox.Show("Couldn't connect to the remote server: " + a.Message, "Connect error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show("Couldn't connect to the remote server: " + ex.Message, "Connect error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 else
                 {
                     sBrowser.Disconnect();
-                    MessageBox.Show(a.Message, "Error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(ex.Message, "Error...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
         }
