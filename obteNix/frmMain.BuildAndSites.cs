@@ -44,19 +44,19 @@ namespace obteNix
                 // from this list. Any other case starts a new entry.
                 if (CurrentProject.IsDirty && ur != null && ur.ReferenceControl == listLanguages)
                 {
-                    List<ListViewItem> index = (List<ListViewItem>) ur.Data;
+                    List<ListViewItem> toggledItems = (List<ListViewItem>) ur.Data;
 
-                    if (index.Contains(listLanguages.Items[e.Index]))
+                    if (toggledItems.Contains(listLanguages.Items[e.Index]))
                     {
-                        index.Remove(listLanguages.Items[e.Index]);
-                        if (index.Count == 0)
+                        toggledItems.Remove(listLanguages.Items[e.Index]);
+                        if (toggledItems.Count == 0)
                         {
                             CurrentProject.RollbackLastUndo();
                         }
                     }
                     else
                     {
-                        index.Add(listLanguages.Items[e.Index]);
+                        toggledItems.Add(listLanguages.Items[e.Index]);
                     }
                 }
                 else
