@@ -512,10 +512,9 @@ void FileInfoUndoRedo(TreeNode node, Control control, object previousData)
                     if(CurrentProject.Filename != null)
                     {
                         //convert into a relative path
-                        StringBuilder buff = new StringBuilder(260);
-                        // The 16 flag marks the project directory as a folder. A Binary value is
-                        // stored relative to the project so the project can be moved.
-                        if (Revision.PathRelativePathTo(buff, CurrentProject.ProjectDir, 16u, ofd.FileName, 0u))
+                        StringBuilder buff = new StringBuilder(Revision.MAX_PATH);
+                        // A Binary value is stored relative to the project so the project can be moved.
+                        if (Revision.PathRelativePathTo(buff, CurrentProject.ProjectDir, Revision.FILE_ATTRIBUTE_DIRECTORY, ofd.FileName, Revision.FILE_ATTRIBUTE_FILE))
                         {
                             // The leading ".\" is removed, so ".\\bin\\a.dat" becomes
                             // "bin\\a.dat".
