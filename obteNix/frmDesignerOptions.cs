@@ -37,7 +37,7 @@ namespace obteNix
         private System.Windows.Forms.RadioButton radActive;
         private System.Windows.Forms.RadioButton radPassive;
         private System.Windows.Forms.CheckBox chkAllowFTPFallback;
-        private MLLabel lblUpdateDescr;
+        private MLLabel lblTransferModeDescr;
         private System.ComponentModel.IContainer components;
 
         public frmDesignerOptions(Settings sets)
@@ -232,7 +232,7 @@ namespace obteNix
             this.radUpdatesDown = new System.Windows.Forms.RadioButton();
             this.radUpdateInstallAuto = new System.Windows.Forms.RadioButton();
             this.grpFTPTransferMode = new System.Windows.Forms.GroupBox();
-            this.lblUpdateDescr = new wyDay.Controls.MLLabel();
+            this.lblTransferModeDescr = new wyDay.Controls.MLLabel();
             this.chkAllowFTPFallback = new System.Windows.Forms.CheckBox();
             this.radActive = new System.Windows.Forms.RadioButton();
             this.radPassive = new System.Windows.Forms.RadioButton();
@@ -422,7 +422,7 @@ namespace obteNix
             // 
             // grpFTPTransferMode
             // 
-            this.grpFTPTransferMode.Controls.Add(this.lblUpdateDescr);
+            this.grpFTPTransferMode.Controls.Add(this.lblTransferModeDescr);
             this.grpFTPTransferMode.Controls.Add(this.chkAllowFTPFallback);
             this.grpFTPTransferMode.Controls.Add(this.radActive);
             this.grpFTPTransferMode.Controls.Add(this.radPassive);
@@ -433,13 +433,13 @@ namespace obteNix
             this.grpFTPTransferMode.TabStop = false;
             this.grpFTPTransferMode.Text = "FTP Transfer Mode";
             // 
-            // lblUpdateDescr
+            // lblTransferModeDescr
             // 
-            this.lblUpdateDescr.Location = new System.Drawing.Point(7, 98);
-            this.lblUpdateDescr.Name = "lblUpdateDescr";
-            this.lblUpdateDescr.Size = new System.Drawing.Size(388, 26);
-            this.lblUpdateDescr.TabIndex = 35;
-            this.lblUpdateDescr.Text = "If you have problems to retrieve directory listings or to transfer files, try to" +
+            this.lblTransferModeDescr.Location = new System.Drawing.Point(7, 98);
+            this.lblTransferModeDescr.Name = "lblTransferModeDescr";
+            this.lblTransferModeDescr.Size = new System.Drawing.Size(388, 26);
+            this.lblTransferModeDescr.TabIndex = 35;
+            this.lblTransferModeDescr.Text = "If you have problems to retrieve directory listings or to transfer files, try to" +
                 " change the default transfer mode.";
             // 
             // chkAllowFTPFallback
