@@ -1,16 +1,7 @@
 using System;
-using System.IO;
 using obteNix.Properties;
 using System.Drawing;
-using obteNix;
-using System.Security.Cryptography;
-using System.Security.AccessControl;
-using System.Runtime.Serialization.Json;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
-
-using Ionic.Zip;
-using wyDay.Controls;
 
 namespace obteNix {
 	public partial class frmMain : Form {

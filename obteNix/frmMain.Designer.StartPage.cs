@@ -1,14 +1,6 @@
-using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using wyDay.Controls;
-using wyUpdate.Common;
-using System.Web.Security;
-using System.IO.Pipes;
-using System.Net.Cache;
-using System.Security.Cryptography;
 
 namespace obteNix
 {

@@ -1,21 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data;
-using System.Drawing;
-using System.IO;
-using System.Text;
 using System.Windows.Forms;
-using System.Security.Principal;
-using System.Xml.XPath;
-using System.Xml.Xsl;
-using Microsoft.Win32;
-
-using wyDay.Controls;
-
-using wyUpdate;
-using wyUpdate.Common;
-using System.Linq;
 
 namespace obteNix
 {

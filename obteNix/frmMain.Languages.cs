@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-
-using Microsoft.Win32;
-using wyDay.Controls;
 
 namespace obteNix
 {

@@ -1,17 +1,11 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Design;
 using System.IO;
-using System.Web;
 using System.Windows.Forms;
-using System.Xml.Serialization;
-using VistaApi;
 using obteNix.Properties;
 using wyDay.Controls;
 using wyUpdate;
 using wyUpdate.Common;
-using Timer = System.Windows.Forms.Timer;
 
 namespace obteNix
 {

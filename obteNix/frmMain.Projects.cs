@@ -1,16 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using System.Web;
 using System.Windows.Forms;
 using System.Diagnostics;
 using obteNix.Properties;
 using wyDay.Controls;
 using System.Text.RegularExpressions;
-using Amazon.S3;
-using Amazon.S3.Model;
 
 namespace obteNix
 {

@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Design;
-using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
 
 using obteNix.Icons;
 using obteNix.Properties;
-
-using wyUpdate;
-using wyUpdate.Common;
 
 using wyDay.Controls;
 

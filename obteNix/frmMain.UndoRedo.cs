@@ -1,10 +1,5 @@
 using System;
-using System.Web.UI;
-using System.Diagnostics;
 using System.Windows.Forms;
-using wyDay.Controls;
-using System.Diagnostics.CodeAnalysis;
-using System.Linq;
 
 namespace obteNix
 {

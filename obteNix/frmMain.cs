@@ -2,11 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using wyDay.Controls;
 using wyUpdate;
-using System.Resources;
 using wyUpdate.Common;
-using System.Drawing.Imaging;
-using Amazon.S3;
-using Microsoft.Win32;
 
 namespace obteNix
 {
