@@ -380,7 +380,7 @@ namespace obteNix
             this.ProjectsTabStrip.SelectedIndexChanged += new TabChangeHandler(this.ProjectsTabStrip_SelectedIndexChanged);
             this.ProjectsTabStrip.TabClosing += new TabChangeHandler(this.ProjectTabStrip_TabClosing);
             this.mnuRevision.MenuItems.AddRange(
-                new MenuItem[] { this.mnuAddNewVersion, this.mnuRemoveVerison });
+                new MenuItem[] { this.mnuAddNewVersion, this.mnuRemoveVersion });
             this.mnuRevision.Popup += new System.EventHandler(this.mnuRevision_Popup);
             // 
             // mnuAddNewVersion
@@ -389,11 +389,11 @@ namespace obteNix
             this.mnuAddNewVersion.Text = "Add a new version";
             this.mnuAddNewVersion.Click += new System.EventHandler(this.RevisionsTabStrip_NewTabClick);
             // 
-            // mnuRemoveVerison
+            // mnuRemoveVersion
             // 
-            this.mnuRemoveVerison.Index = 1;
-            this.mnuRemoveVerison.Text = "Remove version";
-            this.mnuRemoveVerison.Click += new System.EventHandler(this.mnuRemoveVersion_Click);
+            this.mnuRemoveVersion.Index = 1;
+            this.mnuRemoveVersion.Text = "Remove version";
+            this.mnuRemoveVersion.Click += new System.EventHandler(this.mnuRemoveVersion_Click);
             // 
             // mnuAddLanguage
             // 

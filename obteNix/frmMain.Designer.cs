@@ -416,7 +416,7 @@ namespace obteNix
             this.ProjectsTabStrip = new wyDay.Controls.TabStrip(this.components);
             this.mnuRevision = new System.Windows.Forms.ContextMenu();
             this.mnuAddNewVersion = new System.Windows.Forms.MenuItem();
-            this.mnuRemoveVerison = new System.Windows.Forms.MenuItem();
+            this.mnuRemoveVersion = new System.Windows.Forms.MenuItem();
             this.mnuAddLanguage = new System.Windows.Forms.MenuItem();
             this.mnuEditLanguage = new System.Windows.Forms.MenuItem();
             this.mnuDeleteLanguage = new System.Windows.Forms.MenuItem();

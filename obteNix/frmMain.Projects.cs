@@ -790,7 +790,7 @@ namespace obteNix
 
             // Removing is allowed only over a tab and when more than one version exists, so a
             // project always keeps at least one revision.
-            mnuRemoveVerison.Enabled = (objOver != null && objOver.GetType() == typeof(Tab) && RevisionsTabStrip.Tabs.Count > 1);
+            mnuRemoveVersion.Enabled = (objOver != null && objOver.GetType() == typeof(Tab) && RevisionsTabStrip.Tabs.Count > 1);
 
             // The tab index under the mouse is remembered for mnuRemoveVersion_Click, since the
             // click happens after the menu opens.

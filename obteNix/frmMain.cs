@@ -406,7 +406,7 @@ namespace obteNix
 		TextBox txtShortcutWorkingDir;
 		ContextMenu mnuRevision;
 		MenuItem mnuAddNewVersion;
-		MenuItem mnuRemoveVerison;
+		MenuItem mnuRemoveVersion;
 		TextBox txtNoUpdateTitleT;
 		TextBox txtNoUpdateTitle;
 		TextBox txtNoUpdateContentT;
