@@ -68,8 +68,8 @@ namespace obteNix
         /// This function loads the project, handles errors, and adds it to the recent projects list.
         /// </summary>
         /// <param name="filename">The project path to open.</param>
-        /// <param name="addToProjectHistroy">if set to <c>true</c> [add to project histroy].</param>
-        private void OpenProjectFile(string filename, bool addToProjectHistroy)
+        /// <param name="addToProjectHistory">if set to <c>true</c> [add to project history].</param>
+        private void OpenProjectFile(string filename, bool addToProjectHistory)
         {
             if (IsLimitedFunctionality)
             {
@@ -110,7 +110,7 @@ namespace obteNix
                 AddProject(newProject);
 
                 //add the project to the "recently opened" list
-                if (addToProjectHistroy)
+                if (addToProjectHistory)
                     ProjectHistoryList.AddHistory(string.IsNullOrEmpty(Projects[Projects.Count - 1].ProductName) ? "[Untitled project]" : Projects[Projects.Count - 1].ProductName, filename, File.GetLastWriteTime(filename));
             }
             catch (Exception ex)
@@ -137,7 +137,7 @@ namespace obteNix
             newProject.UndoRedoStatusChanged += CurrentProject_UndoRedoStatusChanged;
 
             //add a project tab to the main tab strip
-            Tab newProject2 = ProjectsTabStrip.Add(string.IsNullOrEmpty(newProject.ProductName) ? "Untitled project" :
+            Tab newTab = ProjectsTabStrip.Add(string.IsNullOrEmpty(newProject.ProductName) ? "Untitled project" :
                                                   newProject.ProductName, null, true);
 
             //select the new project's tab
@@ -145,7 +145,7 @@ namespace obteNix
 
             //set the tab's title tootip
             if (!string.IsNullOrEmpty(newProject.Filename))
-                newProject2.ExtraText = newProject.Filename;
+                newTab.ExtraText = newProject.Filename;
         }
 
         /// <summary>
