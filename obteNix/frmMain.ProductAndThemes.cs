@@ -82,7 +82,7 @@ namespace obteNix
         {
             // The tab strip's visibility is recorded before the change, so it is repainted only
             // when it has just appeared.
-            bool revVisble = RevisionsTabStrip.Visible;
+            bool revVisible = RevisionsTabStrip.Visible;
 
             if (!skipDesignerInvalidate)
                 panelToShow.Parent.SetRedraw(false);
@@ -120,7 +120,7 @@ namespace obteNix
                 lblUpdateDesignerTitle.Invalidate();
                 panelToShow.Refresh();
 
-                if (!revVisble && RevisionsTabStrip.Visible)
+                if (!revVisible && RevisionsTabStrip.Visible)
                     RevisionsTabStrip.Invalidate(true);
             }
 
@@ -292,10 +292,10 @@ namespace obteNix
         // Flip the top two items on the undo stack
         UndoRedoInfo FlipTopUndoItems(Project proj)
         {
-            var f = (UndoRedoInfo) proj.UndoStack.Pop();
+            var oldTop = (UndoRedoInfo) proj.UndoStack.Pop();
             var newTop  = (UndoRedoInfo) proj.UndoStack.Pop();
 
-            proj.UndoStack.Push(f);
+            proj.UndoStack.Push(oldTop);
             proj.UndoStack.Push(newTop);
 
             return newTop;
@@ -673,30 +673,26 @@ namespace obteNix
 
             foreach (LanguageInfo builtInInfo in Settings.BuiltInLanguages)
             {
-                LanguageInfo info = builtInInfo;
                 // Built-in languages go into list group 0 and custom ones into group 1. Each
                 // item's Tag holds its LanguageInfo, and the info keeps a link back to its item.
-                var lvi = new ListViewItem(
+                builtInInfo.ListViewItem = new ListViewItem(
                     new[] { builtInInfo.EnglishName, builtInInfo.NativeName, builtInInfo.Culture },
                     listLanguages.Groups[0])
                               {
                                   Tag = builtInInfo
                               };
-                info.ListViewItem = lvi;
 
                 listLanguages.Items.Add(builtInInfo.ListViewItem);
             }
 
             foreach (LanguageInfo customInfo in Settings.CustomLanguages)
             {
-                LanguageInfo info = customInfo;
-                var lvi = new ListViewItem(
+                customInfo.ListViewItem = new ListViewItem(
                     new[] { customInfo.EnglishName, customInfo.NativeName, customInfo.Culture }, 
                     listLanguages.Groups[1])
                               {
                                   Tag = customInfo
                               };
-                info.ListViewItem = lvi;
 
                 listLanguages.Items.Add(customInfo.ListViewItem);
             }
