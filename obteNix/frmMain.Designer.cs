@@ -1,21 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data;
-using System.Drawing;
-using System.IO;
-using System.Text;
 using System.Windows.Forms;
-using System.Security.Principal;
-using System.Xml.XPath;
-using System.Xml.Xsl;
-using Microsoft.Win32;
-
-using wyDay.Controls;
-
-using wyUpdate;
-using wyUpdate.Common;
-using System.Linq;
 
 namespace obteNix
 {
@@ -433,7 +416,7 @@ namespace obteNix
             this.ProjectsTabStrip = new wyDay.Controls.TabStrip(this.components);
             this.mnuRevision = new System.Windows.Forms.ContextMenu();
             this.mnuAddNewVersion = new System.Windows.Forms.MenuItem();
-            this.mnuRemoveVerison = new System.Windows.Forms.MenuItem();
+            this.mnuRemoveVersion = new System.Windows.Forms.MenuItem();
             this.mnuAddLanguage = new System.Windows.Forms.MenuItem();
             this.mnuEditLanguage = new System.Windows.Forms.MenuItem();
             this.mnuDeleteLanguage = new System.Windows.Forms.MenuItem();

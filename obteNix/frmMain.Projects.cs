@@ -1,16 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using System.Web;
 using System.Windows.Forms;
 using System.Diagnostics;
 using obteNix.Properties;
 using wyDay.Controls;
 using System.Text.RegularExpressions;
-using Amazon.S3;
-using Amazon.S3.Model;
 
 namespace obteNix
 {
@@ -72,8 +68,8 @@ namespace obteNix
         /// This function loads the project, handles errors, and adds it to the recent projects list.
         /// </summary>
         /// <param name="filename">The project path to open.</param>
-        /// <param name="addToProjectHistroy">if set to <c>true</c> [add to project histroy].</param>
-        private void OpenProjectFile(string filename, bool addToProjectHistroy)
+        /// <param name="addToProjectHistory">if set to <c>true</c> [add to project history].</param>
+        private void OpenProjectFile(string filename, bool addToProjectHistory)
         {
             if (IsLimitedFunctionality)
             {
@@ -114,7 +110,7 @@ namespace obteNix
                 AddProject(newProject);
 
                 //add the project to the "recently opened" list
-                if (addToProjectHistroy)
+                if (addToProjectHistory)
                     ProjectHistoryList.AddHistory(string.IsNullOrEmpty(Projects[Projects.Count - 1].ProductName) ? "[Untitled project]" : Projects[Projects.Count - 1].ProductName, filename, File.GetLastWriteTime(filename));
             }
             catch (Exception ex)
@@ -141,7 +137,7 @@ namespace obteNix
             newProject.UndoRedoStatusChanged += CurrentProject_UndoRedoStatusChanged;
 
             //add a project tab to the main tab strip
-            Tab newProject2 = ProjectsTabStrip.Add(string.IsNullOrEmpty(newProject.ProductName) ? "Untitled project" :
+            Tab newTab = ProjectsTabStrip.Add(string.IsNullOrEmpty(newProject.ProductName) ? "Untitled project" :
                                                   newProject.ProductName, null, true);
 
             //select the new project's tab
@@ -149,7 +145,7 @@ namespace obteNix
 
             //set the tab's title tootip
             if (!string.IsNullOrEmpty(newProject.Filename))
-                newProject2.ExtraText = newProject.Filename;
+                newTab.ExtraText = newProject.Filename;
         }
 
         /// <summary>
@@ -794,7 +790,7 @@ namespace obteNix
 
             // Removing is allowed only over a tab and when more than one version exists, so a
             // project always keeps at least one revision.
-            mnuRemoveVerison.Enabled = (objOver != null && objOver.GetType() == typeof(Tab) && RevisionsTabStrip.Tabs.Count > 1);
+            mnuRemoveVersion.Enabled = (objOver != null && objOver.GetType() == typeof(Tab) && RevisionsTabStrip.Tabs.Count > 1);
 
             // The tab index under the mouse is remembered for mnuRemoveVersion_Click, since the
             // click happens after the menu opens.
