@@ -243,11 +243,11 @@ namespace obteNix
 
                         if (Path.IsPathRooted(ffinf.CompletePath))
                         {
-                            StringBuilder sb = new StringBuilder(260);
+                            StringBuilder sb = new StringBuilder(Revision.MAX_PATH);
 
                             //attempt to create a relative path to the download filename by using the project dir as a base...
-                            if (Revision.PathRelativePathTo(sb, ProjectDir, 16u,
-                                                            ffinf.CompletePath, 0u))
+                            if (Revision.PathRelativePathTo(sb, ProjectDir, Revision.FILE_ATTRIBUTE_DIRECTORY,
+                                                            ffinf.CompletePath, Revision.FILE_ATTRIBUTE_FILE))
                             {
                                 //cut off the first .\ b/c GetAbsolutePath won't like it
                                 sb.Replace(@".\", "", 0, 2);
@@ -476,9 +476,9 @@ namespace obteNix
 
                 //full path such as C:\\Hello world\\The sky is Orange.txt
                 if (sb == null)
-                    sb = new StringBuilder(260);
+                    sb = new StringBuilder(Revision.MAX_PATH);
 
-                if (Revision.PathRelativePathTo(sb, ProjectDir, 16u, fi.FullName, 0u))
+                if (Revision.PathRelativePathTo(sb, ProjectDir, Revision.FILE_ATTRIBUTE_DIRECTORY, fi.FullName, Revision.FILE_ATTRIBUTE_FILE))
                 {
                     //cut off the first .\ b/c GetAbsolutePath won't like it
                     sb.Replace(@".\", "", 0, 2);
