@@ -813,12 +813,10 @@ namespace obteNix
                                             Tag = ffinf
                                         };
 
-                    TreeNode ret = node;
-
                     // add it
-                    parent.Nodes.Insert(i, ret);
+                    parent.Nodes.Insert(i, node);
 
-                    return ret;
+                    return node;
                 }
                 else if (cmpResults == 0)
                 {
@@ -840,11 +838,9 @@ namespace obteNix
                                      Tag = ffinf
                                  };
 
-            TreeNode ret2 = node2;
+            parent.Nodes.Add(node2);
 
-            parent.Nodes.Add(ret2);
-
-            return ret2;
+            return node2;
         }
         #endregion
     }
