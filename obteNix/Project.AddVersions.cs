@@ -538,9 +538,9 @@ namespace obteNix
                         }
 
                         //get the service name
-                        string serviceToStopGetAttr = reader.GetAttribute("service");
+                        string serviceName = reader.GetAttribute("service");
 
-                        if (string.IsNullOrEmpty(serviceToStopGetAttr))
+                        if (string.IsNullOrEmpty(serviceName))
                             throw new Exception(
                                 "The update action attribute \"service\" is not valid (or missing) in XML element <Action> on line " +
                                 reader.LineNumber + ".");
@@ -550,7 +550,7 @@ namespace obteNix
                         if (actionType == UpdateActionType.StartService && !reader.IsEmptyElement)
                             startServiceCmdLine = reader.ReadString();
 
-                        UpdateAction updAction = new UpdateAction(actionType, serviceToStopGetAttr) { StartServiceArgs = startServiceCmdLine };
+                        UpdateAction updAction = new UpdateAction(actionType, serviceName) { StartServiceArgs = startServiceCmdLine };
 
                         rev.UpdateActions.Add(new TreeNode { Tag = updAction });
                     }
