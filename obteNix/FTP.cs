@@ -631,7 +631,7 @@ namespace obteNix
 
                 // The reader stops at this byte, so it must follow the last field.
                 ms.WriteByte(0x9A); //BYTE_END
-                wyUpdate.Common.WriteFiles.WriteByteArray(fs, 62, ms.ToArray());
+                wyUpdate.Common.WriteFiles.WriteByteArray(fs, IUPDPro.Client_UploadSite_v3, ms.ToArray());
             }
         }
     }
