@@ -141,8 +141,8 @@ namespace wyUpdate.Common
                 foreach (string site in ServerFileSites)
                     WriteFiles.WriteDeprecatedString(memStream, 0x04, site);
 
-                foreach (string pac in ClientServerSites)
-                    WriteFiles.WriteDeprecatedString(memStream, 0x09, pac);
+                foreach (string site in ClientServerSites)
+                    WriteFiles.WriteDeprecatedString(memStream, 0x09, site);
 
                 WriteFiles.WriteDeprecatedString(memStream, 0x11, HeaderImageAlign.ToString());
                 WriteFiles.WriteInt(memStream, 0x12, HeaderTextIndent);
