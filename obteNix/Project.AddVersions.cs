@@ -2,15 +2,10 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Text;
-using System.Threading;
 using System.Diagnostics;
-using System.Collections;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using System.Security.Cryptography;
-using wyDay.Controls;
-using wyUpdate;
 using wyUpdate.Common;
 using Microsoft.Win32;
 

@@ -1,8 +1,3 @@
-using wyUpdate.Common;
-using System.IO;
-using Amazon;
-using Amazon.S3;
-using Amazon.S3.Model;
 using System.Runtime.InteropServices;
 
 namespace obteNix
