@@ -43,8 +43,7 @@ public class NetworkConnection
     {
         _networkName = networkName;
 
-        NetResource netResource;
-        netResource = new NetResource
+        NetResource netResource = new NetResource
         {
             Scope = ResourceScope.GlobalNetwork,
             ResourceType = ResourceType.Disk,
