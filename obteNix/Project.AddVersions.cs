@@ -2,15 +2,10 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Text;
-using System.Threading;
 using System.Diagnostics;
-using System.Collections;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using System.Security.Cryptography;
-using wyDay.Controls;
-using wyUpdate;
 using wyUpdate.Common;
 using Microsoft.Win32;
 
@@ -243,11 +238,11 @@ namespace obteNix
 
                         if (Path.IsPathRooted(ffinf.CompletePath))
                         {
-                            StringBuilder sb = new StringBuilder(260);
+                            StringBuilder sb = new StringBuilder(Revision.MAX_PATH);
 
                             //attempt to create a relative path to the download filename by using the project dir as a base...
-                            if (Revision.PathRelativePathTo(sb, ProjectDir, 16u,
-                                                            ffinf.CompletePath, 0u))
+                            if (Revision.PathRelativePathTo(sb, ProjectDir, Revision.FILE_ATTRIBUTE_DIRECTORY,
+                                                            ffinf.CompletePath, Revision.FILE_ATTRIBUTE_FILE))
                             {
                                 //cut off the first .\ b/c GetAbsolutePath won't like it
                                 sb.Replace(@".\", "", 0, 2);
@@ -476,9 +471,9 @@ namespace obteNix
 
                 //full path such as C:\\Hello world\\The sky is Orange.txt
                 if (sb == null)
-                    sb = new StringBuilder(260);
+                    sb = new StringBuilder(Revision.MAX_PATH);
 
-                if (Revision.PathRelativePathTo(sb, ProjectDir, 16u, fi.FullName, 0u))
+                if (Revision.PathRelativePathTo(sb, ProjectDir, Revision.FILE_ATTRIBUTE_DIRECTORY, fi.FullName, Revision.FILE_ATTRIBUTE_FILE))
                 {
                     //cut off the first .\ b/c GetAbsolutePath won't like it
                     sb.Replace(@".\", "", 0, 2);
@@ -538,9 +533,9 @@ namespace obteNix
                         }
 
                         //get the service name
-                        string serviceToStopGetAttr = reader.GetAttribute("service");
+                        string serviceName = reader.GetAttribute("service");
 
-                        if (string.IsNullOrEmpty(serviceToStopGetAttr))
+                        if (string.IsNullOrEmpty(serviceName))
                             throw new Exception(
                                 "The update action attribute \"service\" is not valid (or missing) in XML element <Action> on line " +
                                 reader.LineNumber + ".");
@@ -550,7 +545,7 @@ namespace obteNix
                         if (actionType == UpdateActionType.StartService && !reader.IsEmptyElement)
                             startServiceCmdLine = reader.ReadString();
 
-                        UpdateAction updAction = new UpdateAction(actionType, serviceToStopGetAttr) { StartServiceArgs = startServiceCmdLine };
+                        UpdateAction updAction = new UpdateAction(actionType, serviceName) { StartServiceArgs = startServiceCmdLine };
 
                         rev.UpdateActions.Add(new TreeNode { Tag = updAction });
                     }
@@ -813,12 +808,10 @@ namespace obteNix
                                             Tag = ffinf
                                         };
 
-                    TreeNode ret = node;
-
                     // add it
-                    parent.Nodes.Insert(i, ret);
+                    parent.Nodes.Insert(i, node);
 
-                    return ret;
+                    return node;
                 }
                 else if (cmpResults == 0)
                 {
@@ -840,11 +833,9 @@ namespace obteNix
                                      Tag = ffinf
                                  };
 
-            TreeNode ret2 = node2;
+            parent.Nodes.Add(node2);
 
-            parent.Nodes.Add(ret2);
-
-            return ret2;
+            return node2;
         }
         #endregion
     }
