@@ -676,7 +676,7 @@ namespace obteNix
 					// A shortcut is emitted only as shortcut info; no file is packed for it.
 					if (ffInfo.ShortcutInfo != null)
 					{
-						ffInfo.ShortcutInfo.RelativeOuputPath = baseString + ffInfo.Name;
+						ffInfo.ShortcutInfo.RelativeOutputPath = baseString + ffInfo.Name;
 						updDetails.ShortcutInfos.Add(ffInfo.ShortcutInfo);
 
 						if (OnlyAddShortcutsWhenPrevExisted && oldRevClone != null && oldRevClone.ShortcutInfo != null)

@@ -508,7 +508,7 @@ namespace obteNix
 
             foreach(var si in upDetails.ShortcutInfos)
             {
-                switch (si.RelativeOuputPath.Substring(0, 4))
+                switch (si.RelativeOutputPath.Substring(0, 4))
                 {
                     case "base":
                         versChoice.InstallingTo |= InstallingTo.BaseDir;

@@ -776,7 +776,7 @@ namespace obteNix
 
             // The new version is one step above the last revision in the list, not above the
             // selected one.
-            CurrentProject.AddVersion(wyUpdate.Common.VersionTools.VerisonPlusPlus(CurrentProject.Revisions[CurrentProject.Revisions.Count - 1].Version));
+            CurrentProject.AddVersion(wyUpdate.Common.VersionTools.VersionPlusPlus(CurrentProject.Revisions[CurrentProject.Revisions.Count - 1].Version));
         }
 
         private void mnuRemoveVersion_Click(object sender, EventArgs e)

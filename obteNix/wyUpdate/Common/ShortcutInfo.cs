@@ -5,7 +5,7 @@ namespace wyUpdate.Common
 {
     /// <summary>
     /// A shortcut that an update creates. Path and WorkingDirectory may hold variables such as
-    /// %basedir%. RelativeOuputPath is where the shortcut goes (e.g. "comdesktop\App.lnk"); the
+    /// %basedir%. RelativeOutputPath is where the shortcut goes (e.g. "comdesktop\App.lnk"); the
     /// builder sets it when it adds the shortcut to an update.
     /// </summary>
     public class ShortcutInfo : ICloneable
@@ -13,7 +13,7 @@ namespace wyUpdate.Common
         public string Path;
         public string WorkingDirectory;
         public string Description;
-        public string RelativeOuputPath;
+        public string RelativeOutputPath;
         public WindowStyle WindowStyle = WindowStyle.ShowNormal;
 
         // Stream layout: 0x8D, the fields below, then 0x9A.
@@ -24,7 +24,7 @@ namespace wyUpdate.Common
         const byte WorkingDirectoryId = 0x02;
         const byte DescriptionId = 0x03;
         const byte WindowStyleId = 0x04;
-        const byte RelativeOuputPathId = 0x05;
+        const byte RelativeOutputPathId = 0x05;
 
         /// <summary>
         /// Reads the fields of a shortcut whose 0x8D start byte the caller has already read, up to
@@ -50,8 +50,8 @@ namespace wyUpdate.Common
                     case WindowStyleId:
                         si.WindowStyle = (WindowStyle)ReadFiles.ReadInt(fs);
                         break;
-                    case RelativeOuputPathId:
-                        si.RelativeOuputPath = ReadFiles.ReadString(fs);
+                    case RelativeOutputPathId:
+                        si.RelativeOutputPath = ReadFiles.ReadString(fs);
                         break;
                     default:
                         ReadFiles.SkipField(fs, b);
@@ -63,7 +63,7 @@ namespace wyUpdate.Common
         }
 
         /// <summary>
-        /// Writes the 0x8D start byte, the fields and the 0x9A end byte. RelativeOuputPath is
+        /// Writes the 0x8D start byte, the fields and the 0x9A end byte. RelativeOutputPath is
         /// written only with saveRelativePath (the update details); the project file leaves it out.
         /// </summary>
         public void SaveToStream(Stream fs, bool saveRelativePath)
@@ -76,7 +76,7 @@ namespace wyUpdate.Common
             WriteFiles.WriteInt(fs, WindowStyleId, (int)WindowStyle);
 
             if (saveRelativePath)
-                WriteFiles.WriteString(fs, RelativeOuputPathId, RelativeOuputPath);
+                WriteFiles.WriteString(fs, RelativeOutputPathId, RelativeOutputPath);
 
             fs.WriteByte(EndMarker);
         }

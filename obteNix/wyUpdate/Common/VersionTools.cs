@@ -56,7 +56,7 @@ namespace wyUpdate.Common
         /// "1.0" gives "1.1", "1.1 beta 1" gives "1.1 beta 2", "1.9" gives "1.10". A version
         /// without a number gets ".1" added ("" gives "1").
         /// </summary>
-        public static string VerisonPlusPlus(string version)
+        public static string VersionPlusPlus(string version)
         {
             if (string.IsNullOrEmpty(version))
                 return "1";
